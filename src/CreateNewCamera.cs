@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ComponentFactory.Krypton;
+using Navigator = ComponentFactory.Krypton.Navigator;
 using ComponentFactory.Krypton.Toolkit;
 using TorteDex.Gis;
 using TorteDex.Maths.Kinematics;

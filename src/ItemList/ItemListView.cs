@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
-using TorteDex.SensorExplorer.Controls;
 using TorteDex.SensorExplorer.Model;
 
 namespace TorteDex.SensorExplorer.Views.ItemList

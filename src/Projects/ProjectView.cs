@@ -11,7 +11,6 @@ using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Model.ProgramSystems;
 using TorteDex.SensorExplorer.Model.Projects;
 using TorteDex.SensorExplorer.Model.Systems;
-using TorteDex.SensorExplorer.Views.Mapping;
 using TorteDex.SensorExplorer.Views.Projects.TreeNodes;
 
 namespace TorteDex.SensorExplorer.Views.Projects
@@ -189,7 +188,7 @@ namespace TorteDex.SensorExplorer.Views.Projects
         /// Raises RequestAction with this view as sender. Nothing happens when there are no
         /// subscribers.
         /// </summary>
-        public void SignalRequestAction(Model.ProgramSystem.RequestAction actionType, object actionArguments)
+        public void SignalRequestAction(RequestAction actionType, object actionArguments)
         {
             if (RequestAction != null)
                 RequestAction(this, new RequestActionEventArgs(actionType, actionArguments));

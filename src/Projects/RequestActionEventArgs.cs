@@ -1,5 +1,4 @@
 using System;
-using TorteDex.Common;
 
 namespace TorteDex.SensorExplorer.Views.Projects
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using ComponentFactory.Krypton.Toolkit;
-using TorteDex.Common;
 using TorteDex.Devices;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.ProgramSystem;

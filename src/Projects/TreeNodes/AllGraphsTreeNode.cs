@@ -42,6 +42,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
             // The text is set last; it is a fixed label and not the graph's name.
             this.Text = "(all graphs)";
+            this.AllowModifyingText = false;
         }
 
         private void CreateTopLevelFolders()

@@ -46,6 +46,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 			_program = program;
 			ModelObject.PropertyChanged += DataSetPropertyChanged;
 			AllowModifyingText = false;
+			CreateTopLevelFolders();
+			foreach (var ds in ModelObject.DataStreams)
+				DataStreamAdded(ds);
 			SyncName();
 		}
 

@@ -33,7 +33,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         public DataSetsFolderTreeNode(ProjectView associatedProjectView, IDataLogger dataLogger, ISimplePlayback simplePlayback,
             IDataSystem dataSystem, TreeView treeView, IProgram program, IElementRepository elementRepository)
-            : base(associatedProjectView, "DataSets", TreeNodeImage.Folder)
+            : base(associatedProjectView, "DataSets", PvUtils.FolderImageIndex)
         {
             _dataLogger = dataLogger;
             _simplePlayback = simplePlayback;

@@ -21,7 +21,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// displayAs is only the label; PropertyName keeps the real property name.
         /// </summary>
         public DataStreamPropertyTreeNode(ProjectView associatedProjectView, DataStream ds, string propertyName, string displayAs)
-            : base(associatedProjectView, ds, TreeNodeImage.DataDescription)
+            : base(associatedProjectView, ds, PvUtils.PropertyImageIndex)
         {
             PropertyName = propertyName;
             AllowModifyingText = false;

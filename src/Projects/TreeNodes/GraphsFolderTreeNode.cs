@@ -47,6 +47,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         public override void DisplayContextMenu()
         {
+            var contextMenu = new GraphsFolderContextMenu();
+            contextMenu.RequestAddGraph += GraphsFolderContextMenuRequestAddGraph;
+            contextMenu.Show(this);
         }
 
         private void GraphsFolderContextMenuRequestAddGraph(object sender, EventArgs e)

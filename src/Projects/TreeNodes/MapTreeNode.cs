@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using TorteDex.Gis;
 using TorteDex.SensorExplorer.Model.ProgramSystem;
-using TorteDex.SensorExplorer.Views.Services.ProgramItemDrawing;
 
 namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 {
@@ -21,7 +20,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         #region Constructors (1) 
 
         public MapTreeNode(ProjectView associatedProjectView, IMap map)
-            : base(associatedProjectView, map, TreeNodeImage.Map)
+            : base(associatedProjectView, map, PvUtils.EarthImageIndex)
         {
             ModelObject.PropertyChanged += ModelObjectPropertyChanged;
 

@@ -46,6 +46,8 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 			AllowModifyingText = false;
 
 			ModelObject.PropertyChanged += SensorPropertyChanged;
+			CreateTopLevelFolders();
+			((INotifyCollectionChanged)_dataSystem.DataStreams).CollectionChanged += DataStreamsCollectionChanged;
 
 			SyncSensorName();
 		}

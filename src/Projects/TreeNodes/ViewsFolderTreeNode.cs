@@ -18,7 +18,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         #region Constructors (1) 
 
         public ViewsFolderTreeNode(ProjectView associatedProjectView, IMapSystem mapSystem)
-            : base(associatedProjectView, "Views", TreeNodeImage.Folder)
+            : base(associatedProjectView, "Views", PvUtils.FolderImageIndex)
         {
             _mapSystem = mapSystem;
 

@@ -1,0 +1,8 @@
+namespace TorteDex.SensorExplorer.Model.Data
+{
+    public enum DataLoggingMode
+    {
+        Stopped,
+        Recording
+    }
+}

@@ -1,0 +1,11 @@
+using TorteDex.SensorExplorer.Model.Printing;
+
+namespace TorteDex.SensorExplorer.Model.IO
+{
+    public class DataImportSystem : IDataImportSystem
+    {
+        public void PerformDataImport()
+        {
+        }
+    }
+}

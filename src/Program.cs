@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using ComponentFactory.Krypton.Navigator;
+using TorteDex.SensorExplorer.Model;
+using TorteDex.SensorExplorer.Model.Data;
+using TorteDex.SensorExplorer.Model.Graphics;
+using TorteDex.SensorExplorer.Model.Graphs;
+using TorteDex.SensorExplorer.Model.IO;
+using TorteDex.SensorExplorer.Model.Mapping;
+using TorteDex.SensorExplorer.Model.Printing;
+using TorteDex.SensorExplorer.Model.ProgramSystem;
+using TorteDex.SensorExplorer.Model.Projects;
+using TorteDex.SensorExplorer.Model.Systems;
+using TorteDex.SensorExplorer.Views.ItemList;
+using TorteDex.SensorExplorer.Views.ItemProperty;
+using TorteDex.SensorExplorer.Views.Menu;
+using TorteDex.SensorExplorer.Views.Projects;
+using TorteDex.SensorExplorer.Views.ToolStrips;
+using TorteDex.SensorExplorer.Views.Workspace;
+
+namespace TorteDex.SensorExplorer
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            var program = new SensorExplorerProgram(SensorExplorerProgram.DefaultSettingsFolder);
+            Application.Run(program.Workspace);
+        }
+    }
+
+    /// <summary>
+    /// The start of the program: creates the systems and the views and joins their events.
+    /// </summary>
+    public class SensorExplorerProgram : IProgram
+    {
+        private const string LayoutFileName = "Layout.xml";
+        private const string ProjectPageName = "Project";
+        private const string SensorsPageName = "Sensors";
+        private const string PropertiesPageName = "Properties";
+
+        private readonly string _settingsFolder;
+        private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
+        private ProjectionType _projection = ProjectionType.Perspective;
+
+        public SensorExplorerProgram(string settingsFolder)
+        {
+            _settingsFolder = settingsFolder;
+
+            DataSystem = new DataSystem();
+            DataLogger = new DataLogger();
+            SimplePlayback = new SimplePlayback();
+            GraphingSystem = new GraphingSystem();
+            PrintSystem = new PrintSystem();
+            DataImportSystem = new DataImportSystem();
+            ElementRepository = DataSystem.ElementRepository;
+            SensorSystem = new SensorSystem(ElementRepository);
+            var hacks = new Hacks();
+
+            Workspace = new WorkspaceView { MainTitle = "Sensor Explorer" };
+            Menu = new MenuView(PrintSystem, DataImportSystem, this, GraphingSystem);
+            ToolStrip = new ToolStripView(DataSystem, DataLogger, SimplePlayback);
+            Workspace.AddMainMenuStrip(Menu.MenuStipControl);
+            Workspace.AddToolStrip(ToolStrip.ToolStripControl);
+
+            Menu.SelectedDisplayObject = _displayedObject;
+            Menu.SelectedProjection = _projection;
+            Menu.ChangeDisplayedObject += (s, e) => Menu.SelectedDisplayObject = _displayedObject = e.DisplayedObject;
+            Menu.ChangeProjection += (s, e) => Menu.SelectedProjection = _projection = e.Projection;
+            Menu.Exit += (s, e) => Workspace.Close();
+            ToolStrip.RequestChangeDataMode += (s, e) => DataSystem.DataMode = e.Item;
+
+            ProjectView = new ProjectView(GraphingSystem, DataSystem, new ProjectSystem(), this, DataLogger, SimplePlayback,
+                                          SensorSystem, hacks, new MapSystem(), ElementRepository);
+            ProjectView.UserChangedSelectedDomainObject += (s, e) => ElementRepository.PrimarySelectedElement = e.SelectedDomainObject;
+            SensorList = new ItemListView();
+            SensorList.SelectedItems.CollectionChanged += (s, e) =>
+            {
+                if (SensorList.SelectedItems.Count > 0) ElementRepository.PrimarySelectedElement = SensorList.SelectedItems[0].Tag;
+            };
+            ElementRepository.RegisterElementListChangedListener(Common.SensorTypeId, SensorsCollectionChanged);
+            RegisterPage(ProjectPageName, ProjectView);
+            RegisterPage(SensorsPageName, SensorList);
+            RegisterPage(PropertiesPageName, new ItemPropertyView(GraphingSystem, SensorSystem, ElementRepository));
+
+            Workspace.Load += WorkspaceLoad;
+            Workspace.FormClosing += (s, e) => SaveLayout();
+        }
+
+        public static string DefaultSettingsFolder
+        {
+            get
+            {
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+                                    "TorteDex", "Sensor Explorer");
+            }
+        }
+
+        public WorkspaceView Workspace { get; private set; }
+
+        public MenuView Menu { get; private set; }
+
+        public ToolStripView ToolStrip { get; private set; }
+
+        public DataSystem DataSystem { get; private set; }
+
+        public DataLogger DataLogger { get; private set; }
+
+        public SimplePlayback SimplePlayback { get; private set; }
+
+        public GraphingSystem GraphingSystem { get; private set; }
+
+        public PrintSystem PrintSystem { get; private set; }
+
+        public DataImportSystem DataImportSystem { get; private set; }
+
+        public ElementRepository ElementRepository { get; private set; }
+
+        public SensorSystem SensorSystem { get; private set; }
+
+        public ProjectView ProjectView { get; private set; }
+
+        public ItemListView SensorList { get; private set; }
+
+        private string LayoutFile
+        {
+            get { return Path.Combine(_settingsFolder, LayoutFileName); }
+        }
+
+        /// <summary>
+        /// Runs after the workspace's own Load handler has set up docking: restores the saved
+        /// layout, or sets up the default organization at the first start.
+        /// </summary>
+        private void WorkspaceLoad(object sender, EventArgs e)
+        {
+            if (File.Exists(LayoutFile))
+            {
+                using (var reader = XmlReader.Create(LayoutFile))
+                {
+                    reader.MoveToContent();
+                    Workspace.LoadConfigFromXml(reader);
+                }
+                return;
+            }
+            Workspace.LoadDefaultOrganization();
+            Workspace.DisplayPageInItemListArea(ProjectPageName);
+            Workspace.DisplayPageInItemListArea(SensorsPageName);
+            Workspace.DisplayPageInPropertyArea(PropertiesPageName);
+        }
+
+        private void RegisterPage(string name, Control view)
+        {
+            var page = new KryptonPage(name) { UniqueName = name };
+            view.Dock = DockStyle.Fill;
+            page.Controls.Add(view);
+            Workspace.RegisterPage(page);
+        }
+
+        /// <summary>
+        /// The Sensors list follows the connected sensors.
+        /// </summary>
+        private void SensorsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+            {
+                foreach (Sensor sensor in e.NewItems)
+                {
+                    SensorList.ItemList.Add(new ItemListItem
+                    {
+                        Name = sensor.Name,
+                        DisplayImage = sensor.Image,
+                        Tag = sensor,
+                        CommonDeviceCommands = new Dictionary<string, EventHandler>(SensorSystem.GetCommonCommandsForDevice(sensor))
+                    });
+                }
+            }
+            if (e.OldItems != null)
+            {
+                foreach (Sensor sensor in e.OldItems)
+                {
+                    SensorList.ItemList.Remove(SensorList.ItemList.Single(i => i.Tag == sensor));
+                }
+            }
+        }
+
+        private void SaveLayout()
+        {
+            Directory.CreateDirectory(_settingsFolder);
+            using (var writer = XmlWriter.Create(LayoutFile, new XmlWriterSettings { Indent = true }))
+            {
+                Workspace.SaveConfigToXml(writer);
+            }
+        }
+
+        #region IProgram
+
+        public void RequestSaveSensorConfiguration(Sensor sensor)
+        {
+        }
+
+        public void RequestWriteSensorConfiguration(Sensor sensor)
+        {
+        }
+
+        public void Show3DView(Sensor sensor)
+        {
+        }
+
+        public void ShowAttitudeGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowAccelerationGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowAccelerationLinearNedGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowMagneticGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowAngularRateGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowUncompensatedAngularRateGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowTemperatureGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowPressureGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowLocationGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowAttitudeUncertaintyGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowVelocityGraph(Sensor sensor)
+        {
+        }
+
+        public void ShowGpsStatus(Sensor sensor)
+        {
+        }
+
+        public void ShowGpsStatusRaw(Sensor sensor)
+        {
+        }
+
+        public void ShowInsStatus(Sensor sensor)
+        {
+        }
+
+        public void ShowGpsCompassEstimatedBaseline(Sensor sensor)
+        {
+        }
+
+        public void ShowAccuracyGraph(string dataSetName, DataStream[] streams)
+        {
+        }
+
+        public void DisplayTerminalTool(Sensor sensor)
+        {
+        }
+
+        public void DisplayTerminalTool()
+        {
+        }
+
+        public void DisplayDualSensorAlignmentTool()
+        {
+        }
+
+        public void DisplayCrcCalculator()
+        {
+        }
+
+        public void BrowseHelpSupplementFiles()
+        {
+        }
+
+        public void DisplayNewUnassignedDynamicGraph()
+        {
+        }
+
+        public void RequestCloseAssignedDynamicGraph(DynamicGraphType graphType)
+        {
+        }
+
+        public void RequestDisplayAssignedDynamicGraph(DynamicGraphType graphType)
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,55 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Navigator;
+using Xunit;
+
+namespace TorteDex.SensorExplorer.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartBuildsTheMainWindowWithMenusToolStripAndDockedCells()
+        {
+            var program = TestPrograms.Start();
+            try
+            {
+                Assert.Equal("Sensor Explorer", program.Workspace.Text);
+                Assert.Equal(new[] { "File", "View", "Tools", "Help" },
+                             program.Menu.MenuStipControl.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Same(program.Menu.MenuStipControl, program.Workspace.MainMenuStrip);
+                Assert.Same(program.Workspace, program.ToolStrip.ToolStripControl.FindForm());
+                var cells = program.Workspace._kDockManager.Cells.Select(c => c.UniqueName).ToList();
+                Assert.Contains("ItemListingCell", cells);
+                Assert.Contains("ItemPropertyCell", cells);
+                Assert.Contains("DefaultToolCell", cells);
+            }
+            finally
+            {
+                program.Workspace.Close();
+            }
+        }
+
+        [Fact]
+        public void TheLayoutSavedOnCloseIsRestoredAtTheNextStart()
+        {
+            var folder = TestPrograms.NewSettingsFolder();
+            var first = TestPrograms.Start(folder, p => p.Workspace.RegisterPage(new KryptonPage("Test") { UniqueName = "TestPage" }));
+            first.Workspace.DisplayPageInItemListArea("TestPage");
+            first.Workspace.Close();
+            Assert.True(File.Exists(Path.Combine(folder, "Layout.xml")));
+
+            var page = new KryptonPage("Test") { UniqueName = "TestPage" };
+            var second = TestPrograms.Start(folder, p => p.Workspace.RegisterPage(page));
+            try
+            {
+                var cell = second.Workspace._kDockManager.Cells.Single(c => c.UniqueName == "ItemListingCell");
+                Assert.Contains(page, cell.Pages.Cast<KryptonPage>());
+            }
+            finally
+            {
+                second.Workspace.Close();
+            }
+        }
+    }
+}
