@@ -3,21 +3,28 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ComponentFactory.Krypton.Navigator;
+using ComponentFactory.Krypton.Toolkit;
+using TorteDex.Devices;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Model.Graphics;
 using TorteDex.SensorExplorer.Model.Graphs;
+using TorteDex.SensorExplorer.Model.DeviceConnect;
 using TorteDex.SensorExplorer.Model.IO;
+using TorteDex.SensorExplorer.Model.Logging;
 using TorteDex.SensorExplorer.Model.Mapping;
 using TorteDex.SensorExplorer.Model.Printing;
 using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Model.Projects;
 using TorteDex.SensorExplorer.Model.Systems;
+using TorteDex.SensorExplorer.Views.Device;
 using TorteDex.SensorExplorer.Views.ItemList;
 using TorteDex.SensorExplorer.Views.ItemProperty;
+using TorteDex.SensorExplorer.Views.Logging;
 using TorteDex.SensorExplorer.Views.Menu;
 using TorteDex.SensorExplorer.Views.Projects;
 using TorteDex.SensorExplorer.Views.ToolStrips;
@@ -46,6 +53,7 @@ namespace TorteDex.SensorExplorer
         private const string ProjectPageName = "Project";
         private const string SensorsPageName = "Sensors";
         private const string PropertiesPageName = "Properties";
+        private const string LogPageName = "Log";
 
         private readonly string _settingsFolder;
         private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
@@ -55,6 +63,10 @@ namespace TorteDex.SensorExplorer
         {
             _settingsFolder = settingsFolder;
 
+            Workspace = new WorkspaceView { MainTitle = "Sensor Explorer" };
+            var uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+            LogView = new LogView();
+            LogSystem = new LogSystem(LogView);
             DataSystem = new DataSystem();
             DataLogger = new DataLogger();
             SimplePlayback = new SimplePlayback();
@@ -62,10 +74,9 @@ namespace TorteDex.SensorExplorer
             PrintSystem = new PrintSystem();
             DataImportSystem = new DataImportSystem();
             ElementRepository = DataSystem.ElementRepository;
-            SensorSystem = new SensorSystem(ElementRepository);
+            SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
             var hacks = new Hacks();
 
-            Workspace = new WorkspaceView { MainTitle = "Sensor Explorer" };
             Menu = new MenuView(PrintSystem, DataImportSystem, this, GraphingSystem);
             ToolStrip = new ToolStripView(DataSystem, DataLogger, SimplePlayback);
             Workspace.AddMainMenuStrip(Menu.MenuStipControl);
@@ -90,9 +101,26 @@ namespace TorteDex.SensorExplorer
             RegisterPage(ProjectPageName, ProjectView);
             RegisterPage(SensorsPageName, SensorList);
             RegisterPage(PropertiesPageName, new ItemPropertyView(GraphingSystem, SensorSystem, ElementRepository));
+            RegisterPage(LogPageName, LogView);
+
+            Menu.ConnectToSensor += (s, e) => ShowConnectDialog();
+            ProjectView.RequestAddSensor += (s, e) => ShowConnectDialog();
+            SensorList.RequestAddItem += (s, e) => ShowConnectDialog();
+            Menu.DisconnectFromSensor += (s, e) => SensorSystem.Disconnect((Sensor)ElementRepository.PrimarySelectedElement);
+            ProjectView.RequestDisconnectSensor += (s, e) => SensorSystem.Disconnect(e.Item);
+            SensorList.RequestRemoveItem += (s, e) =>
+            {
+                foreach (var item in SensorList.SelectedItems.ToList()) SensorSystem.Disconnect((Sensor)item.Tag);
+            };
+            Menu.CanDisconnectFromSelectedSensor = false;
+            ElementRepository.PrimarySelectedElementChanged += (s, e) => Menu.CanDisconnectFromSelectedSensor = e.Item is Sensor;
 
             Workspace.Load += WorkspaceLoad;
-            Workspace.FormClosing += (s, e) => SaveLayout();
+            Workspace.FormClosing += (s, e) =>
+            {
+                SaveLayout();
+                foreach (var sensor in SensorSystem.Sensors.ToList()) SensorSystem.Disconnect(sensor);
+            };
         }
 
         public static string DefaultSettingsFolder
@@ -130,6 +158,10 @@ namespace TorteDex.SensorExplorer
 
         public ItemListView SensorList { get; private set; }
 
+        public LogView LogView { get; private set; }
+
+        public LogSystem LogSystem { get; private set; }
+
         private string LayoutFile
         {
             get { return Path.Combine(_settingsFolder, LayoutFileName); }
@@ -154,6 +186,36 @@ namespace TorteDex.SensorExplorer
             Workspace.DisplayPageInItemListArea(ProjectPageName);
             Workspace.DisplayPageInItemListArea(SensorsPageName);
             Workspace.DisplayPageInPropertyArea(PropertiesPageName);
+            Workspace.DisplayPageInToolArea(LogPageName);
+        }
+
+        /// <summary>
+        /// The connect dialog: Connect adds the chosen sensor, or says why it could not.
+        /// </summary>
+        public void ShowConnectDialog()
+        {
+            using (var view = new DeviceConnectView())
+            {
+                view.LoadAvailableDeviceTypes(DeviceConnectType.GetAvailable());
+                view.RequestToCancel += (s, e) => view.DialogResult = DialogResult.Cancel;
+                view.RequestToConnect += (s, e) =>
+                {
+                    var connectType = view.SelectedDeviceConnectType;
+                    if (connectType == null) return;
+                    try
+                    {
+                        SensorSystem.Connect(connectType, view.ShouldQuerySensorAfterConnecting);
+                        view.DialogResult = DialogResult.OK;
+                    }
+                    catch (Exception ex) when (ex is TimeoutException || ex is IOException || ex is UnauthorizedAccessException || ex is VnDeviceException)
+                    {
+                        var message = "No sensor could be connected on " + connectType.Name + ": " + ex.Message;
+                        LogSystem.Log(LogLevel.Error, "Sensors", message);
+                        KryptonMessageBox.Show(message, "Connect to Sensor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                };
+                view.ShowDialog(Workspace);
+            }
         }
 
         private void RegisterPage(string name, Control view)

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ComponentFactory.Krypton.Toolkit;
+using TorteDex.SensorExplorer.Model;
+using TorteDex.SensorExplorer.Views.Device;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -31,6 +34,56 @@ namespace TorteDex.SensorExplorer.Tests
             program.Workspace.Show();
             Application.DoEvents();
             return program;
+        }
+
+        /// <summary>
+        /// Connects through File > Connect to Sensor...: picks the named entry in the connect
+        /// dialog and clicks Connect.
+        /// </summary>
+        public static Sensor Connect(SensorExplorerProgram program, string connectTypeName, bool query = true)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var view = Application.OpenForms.OfType<DeviceConnectView>().FirstOrDefault();
+                if (view == null) return;
+                timer.Stop();
+                var list = Find<KryptonListBox>(view);
+                list.SelectedItem = list.Items.Cast<KryptonListItem>().Single(i => i.ShortText == connectTypeName);
+                Find<KryptonCheckBox>(view).Checked = query;
+                All<KryptonButton>(view).Single(b => b.Text == "Connect").PerformClick();
+            };
+            timer.Start();
+            var before = program.SensorSystem.Sensors.ToList();
+            MenuItem(program, "File", "Connect to Sensor...").PerformClick();
+            timer.Dispose();
+            return program.SensorSystem.Sensors.Except(before).Single();
+        }
+
+        public static ToolStripMenuItem MenuItem(SensorExplorerProgram program, params string[] path)
+        {
+            var items = program.Menu.MenuStipControl.Items;
+            ToolStripMenuItem item = null;
+            foreach (var text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Pumps the message loop until the condition holds; fails after five seconds.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            var until = DateTime.Now.AddSeconds(5);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < until, "Timed out waiting.");
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         public static T Find<T>(Control root) where T : Control
