@@ -54,6 +54,7 @@ namespace TorteDex.SensorExplorer
         private const string SensorsPageName = "Sensors";
         private const string PropertiesPageName = "Properties";
         private const string LogPageName = "Log";
+        private const string ConfigurationFileFilter = "Sensor configuration (*.txt)|*.txt|All files (*.*)|*.*";
 
         private readonly string _settingsFolder;
         private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
@@ -112,6 +113,23 @@ namespace TorteDex.SensorExplorer
             {
                 foreach (var item in SensorList.SelectedItems.ToList()) SensorSystem.Disconnect((Sensor)item.Tag);
             };
+            ProjectView.RequestPerformSensorCommand += (s, e) => e.Item2(e.Item1, EventArgs.Empty);
+            ToolStrip.RequestTareCurrentSensor += (s, e) =>
+            {
+                var sensor = ElementRepository.PrimarySelectedElement as Sensor;
+                if (sensor == null)
+                {
+                    KryptonMessageBox.Show("Select the sensor to tare first.", "Tare", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
+                SensorSystem.Tare(sensor);
+            };
+            ToolStrip.RequestTareAllSensors += (s, e) =>
+            {
+                foreach (var sensor in SensorSystem.Sensors) SensorSystem.Tare(sensor);
+            };
+            ToolStrip.RequestPauseLiveData += (s, e) => DataSystem.IsLiveDataPaused = true;
+            ToolStrip.RequestResumeLiveData += (s, e) => DataSystem.IsLiveDataPaused = false;
             Menu.CanDisconnectFromSelectedSensor = false;
             ElementRepository.PrimarySelectedElementChanged += (s, e) => Menu.CanDisconnectFromSelectedSensor = e.Item is Sensor;
 
@@ -266,10 +284,36 @@ namespace TorteDex.SensorExplorer
 
         public void RequestSaveSensorConfiguration(Sensor sensor)
         {
+            using (var dialog = new SaveFileDialog { Filter = ConfigurationFileFilter, FileName = sensor.Name + ".txt" })
+            {
+                if (dialog.ShowDialog(Workspace) != DialogResult.OK) return;
+                RunSensorFileTask("Save Configuration", () => SensorSystem.SaveConfiguration(sensor, dialog.FileName));
+            }
         }
 
         public void RequestWriteSensorConfiguration(Sensor sensor)
         {
+            using (var dialog = new OpenFileDialog { Filter = ConfigurationFileFilter })
+            {
+                if (dialog.ShowDialog(Workspace) != DialogResult.OK) return;
+                RunSensorFileTask("Load Configuration", () => SensorSystem.LoadConfiguration(sensor, dialog.FileName));
+            }
+        }
+
+        /// <summary>
+        /// Runs a task between a sensor and a file; a failure is logged and shown.
+        /// </summary>
+        private void RunSensorFileTask(string title, Action task)
+        {
+            try
+            {
+                task();
+            }
+            catch (Exception ex) when (ex is FormatException || ex is IOException || ex is TimeoutException || ex is VnDeviceException)
+            {
+                LogSystem.Log(LogLevel.Error, "Sensors", title + ": " + ex.Message);
+                KryptonMessageBox.Show(ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         public void Show3DView(Sensor sensor)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using TorteDex.Devices;
@@ -20,6 +21,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
     public class SensorSystem : ISensorSystem
     {
         private const string SystemName = "Sensors";
+        private const string ConfigurationFileHeader = "Sensor Explorer sensor configuration";
 
         private static readonly Dictionary<string, string> Units = new Dictionary<string, string>
         {
@@ -89,9 +91,76 @@ namespace TorteDex.SensorExplorer.Model.Systems
             _log.Log(LogLevel.Info, SystemName, "Disconnected from " + sensor.Name + ".");
         }
 
+        /// <summary>
+        /// The commands every sensor model accepts; a refused command goes to the log.
+        /// </summary>
         public IDictionary<string, EventHandler> GetCommonCommandsForDevice(Sensor sensor)
         {
-            return new Dictionary<string, EventHandler>();
+            var device = (VnDevice)sensor.LowLevelAccess;
+            return new Dictionary<string, EventHandler>
+            {
+                { "Tare", (s, e) => RunCommand(sensor, "Tare", device.Tare) },
+                { "Reset", (s, e) => RunCommand(sensor, "Reset", device.Reset) },
+                { "Restore Factory Settings", (s, e) => RunCommand(sensor, "Restore Factory Settings", device.RestoreFactorySettings) },
+                { "Write Settings", (s, e) => RunCommand(sensor, "Write Settings", device.WriteSettings) },
+                { "Pause Async Output", (s, e) => RunCommand(sensor, "Pause Async Output", device.PauseAsyncOutput) },
+                { "Resume Async Output", (s, e) => RunCommand(sensor, "Resume Async Output", device.ResumeAsyncOutput) }
+            };
+        }
+
+        public void Tare(Sensor sensor)
+        {
+            RunCommand(sensor, "Tare", ((VnDevice)sensor.LowLevelAccess).Tare);
+        }
+
+        /// <summary>
+        /// Saves the sensor's configuration registers to a file, one register a line.
+        /// </summary>
+        public void SaveConfiguration(Sensor sensor, string path)
+        {
+            var device = (VnDevice)sensor.LowLevelAccess;
+            var lines = new List<string> { ConfigurationFileHeader };
+            lines.AddRange(VnDevice.ConfigurationRegisters.Select(id => id + "," + string.Join(",", device.ReadRegister(id))));
+            File.WriteAllLines(path, lines);
+            _log.Log(LogLevel.Info, SystemName, "Saved the configuration of " + sensor.Name + " to " + path + ".");
+        }
+
+        /// <summary>
+        /// Writes the registers of a configuration file to the sensor. A file that is not a
+        /// configuration file throws FormatException and writes nothing.
+        /// </summary>
+        public void LoadConfiguration(Sensor sensor, string path)
+        {
+            var lines = File.ReadAllLines(path).Where(l => l.Length > 0).ToList();
+            if (lines.Count == 0 || lines[0] != ConfigurationFileHeader)
+            {
+                throw new FormatException(path + " is not a sensor configuration file.");
+            }
+            var registers = lines.Skip(1).Select(l => l.Split(',')).ToList();
+            int id;
+            if (registers.Any(r => r.Length < 2 || !int.TryParse(r[0], out id) || !VnDevice.ConfigurationRegisters.Contains(id)))
+            {
+                throw new FormatException(path + " holds a line that is not a configuration register.");
+            }
+            var device = (VnDevice)sensor.LowLevelAccess;
+            foreach (var register in registers)
+            {
+                device.WriteRegister(int.Parse(register[0]), register.Skip(1).ToArray());
+            }
+            _log.Log(LogLevel.Info, SystemName, "Wrote the configuration in " + path + " to " + sensor.Name + ".");
+        }
+
+        private void RunCommand(Sensor sensor, string name, Action command)
+        {
+            try
+            {
+                command();
+                _log.Log(LogLevel.Info, SystemName, name + " sent to " + sensor.Name + ".");
+            }
+            catch (Exception ex) when (ex is TimeoutException || ex is VnDeviceException || ex is IOException)
+            {
+                _log.Log(LogLevel.Error, SystemName, name + " failed on " + sensor.Name + ": " + ex.Message);
+            }
         }
 
         public Sensor GetAssociatedSensorSource(DataStream dataStream)
@@ -101,7 +170,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
 
         private void Feed(Sensor sensor, VnAsyncDataEventArgs e)
         {
-            if (!Sensors.Contains(sensor)) return;
+            if (_dataSystem.IsLiveDataPaused || !Sensors.Contains(sensor)) return;
             foreach (var value in e.Values)
             {
                 var dataStream = sensor.DataStreams.FirstOrDefault(ds => ds.Name == value.Key);
