@@ -12,6 +12,7 @@ using TorteDex.Devices;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Model.Graphics;
+using TorteDex.SensorExplorer.Model.Graphing;
 using TorteDex.SensorExplorer.Model.Graphs;
 using TorteDex.SensorExplorer.Model.DeviceConnect;
 using TorteDex.SensorExplorer.Model.IO;
@@ -22,6 +23,7 @@ using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Model.Projects;
 using TorteDex.SensorExplorer.Model.Systems;
 using TorteDex.SensorExplorer.Views.Device;
+using TorteDex.SensorExplorer.Views.Graphing;
 using TorteDex.SensorExplorer.Views.ItemList;
 using TorteDex.SensorExplorer.Views.ItemProperty;
 using TorteDex.SensorExplorer.Views.Logging;
@@ -56,7 +58,22 @@ namespace TorteDex.SensorExplorer
         private const string LogPageName = "Log";
         private const string ConfigurationFileFilter = "Sensor configuration (*.txt)|*.txt|All files (*.*)|*.*";
 
+        private static readonly Dictionary<DynamicGraphType, string> DynamicGraphStreams = new Dictionary<DynamicGraphType, string>
+        {
+            { DynamicGraphType.Attitude, "YawPitchRoll" }, { DynamicGraphType.Position, "Position" },
+            { DynamicGraphType.Acceleration, "Acceleration" }, { DynamicGraphType.AngularRate, "AngularRate" },
+            { DynamicGraphType.Magnetic, "Magnetic" }
+        };
+
+        private static readonly Dictionary<DynamicGraphType, string> DynamicGraphAxes = new Dictionary<DynamicGraphType, string>
+        {
+            { DynamicGraphType.Attitude, "deg" }, { DynamicGraphType.Position, "deg" }, { DynamicGraphType.Acceleration, "m / s^2" },
+            { DynamicGraphType.AngularRate, "degs / sec" }, { DynamicGraphType.Magnetic, "gauss" }
+        };
+
         private readonly string _settingsFolder;
+        private readonly Dictionary<string, Action> _closablePages = new Dictionary<string, Action>();
+        private readonly Dictionary<Graph, KryptonPage> _graphPages = new Dictionary<Graph, KryptonPage>();
         private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
         private ProjectionType _projection = ProjectionType.Perspective;
 
@@ -130,6 +147,15 @@ namespace TorteDex.SensorExplorer
             };
             ToolStrip.RequestPauseLiveData += (s, e) => DataSystem.IsLiveDataPaused = true;
             ToolStrip.RequestResumeLiveData += (s, e) => DataSystem.IsLiveDataPaused = false;
+            GraphingSystem.Graphs.CollectionChanged += GraphsCollectionChanged;
+            ProjectView.RequestAddGraph += (s, e) => GraphingSystem.AddGraph(null, string.Empty);
+            ProjectView.RequestRemoveGraph += (s, e) => GraphingSystem.RemoveGraph(e.Item);
+            Workspace.RequestClosePage += (s, e) =>
+            {
+                Action close;
+                if (_closablePages.TryGetValue(e.UniqueName, out close)) close();
+            };
+            Workspace.SelectedPageChanged += (s, e) => PrintSystem.SelectedPrintableObject = e.Item.Controls.Count > 0 ? e.Item.Controls[0] as NiSimpleGraphView : null;
             Menu.CanDisconnectFromSelectedSensor = false;
             ElementRepository.PrimarySelectedElementChanged += (s, e) => Menu.CanDisconnectFromSelectedSensor = e.Item is Sensor;
 
@@ -236,12 +262,21 @@ namespace TorteDex.SensorExplorer
             }
         }
 
-        private void RegisterPage(string name, Control view)
+        /// <summary>
+        /// Registers a page that shows the view; a page with a close action closes when the user
+        /// asks, and the others stay.
+        /// </summary>
+        private KryptonPage RegisterPage(string name, Control view, Action close = null)
         {
             var page = new KryptonPage(name) { UniqueName = name };
             view.Dock = DockStyle.Fill;
             page.Controls.Add(view);
             Workspace.RegisterPage(page);
+            if (close != null)
+            {
+                _closablePages.Add(name, close);
+            }
+            return page;
         }
 
         /// <summary>
@@ -278,6 +313,66 @@ namespace TorteDex.SensorExplorer
             {
                 Workspace.SaveConfigToXml(writer);
             }
+        }
+
+        /// <summary>
+        /// Opens a graph of one of the sensor's streams; a sensor without that stream gets a
+        /// message instead.
+        /// </summary>
+        private Graph ShowSensorGraph(Sensor sensor, string streamName, string quantity, string yAxisName)
+        {
+            var dataStream = sensor.DataStreams.FirstOrDefault(ds => ds.Name == streamName);
+            if (dataStream == null)
+            {
+                KryptonMessageBox.Show(sensor.Name + " gives no " + quantity + " data.", quantity, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return null;
+            }
+            var graph = GraphingSystem.AddStreamGraph(quantity, dataStream, yAxisName);
+            if (streamName == "Position")
+            {
+                graph.LayoutMode = Graph.GraphLayoutMode.IndependentlyScaled;
+            }
+            return graph;
+        }
+
+        /// <summary>
+        /// Each graph gets a page of its own in the graph area; closing the page removes the graph.
+        /// </summary>
+        private void GraphsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+            {
+                foreach (Graph graph in e.NewItems)
+                {
+                    var view = new NiSimpleGraphView(graph);
+                    view.RequestAddDataStream += (s, a) => GraphingSystem.AddPlots(graph, a.DataStream);
+                    view.RequestAddDataStreamProperty += (s, a) => GraphingSystem.AddPlot(graph, a.Item);
+                    var page = RegisterPage("Graph " + Guid.NewGuid().ToString("N"), view, () => GraphingSystem.RemoveGraph(graph));
+                    page.Text = graph.Name;
+                    graph.PropertyChanged += (s, a) => page.Text = graph.Name;
+                    _graphPages.Add(graph, page);
+                    Workspace.DisplayPageInGraphArea(page.UniqueName);
+                }
+            }
+            if (e.OldItems != null)
+            {
+                foreach (Graph graph in e.OldItems)
+                {
+                    ClosePage(_graphPages[graph]);
+                    _graphPages.Remove(graph);
+                }
+            }
+        }
+
+        private void ClosePage(KryptonPage page)
+        {
+            if (PrintSystem.SelectedPrintableObject == page.Controls[0])
+            {
+                PrintSystem.SelectedPrintableObject = null;
+            }
+            _closablePages.Remove(page.UniqueName);
+            Workspace.ClosePage(page.UniqueName);
+            page.Controls[0].Dispose();
         }
 
         #region IProgram
@@ -322,46 +417,57 @@ namespace TorteDex.SensorExplorer
 
         public void ShowAttitudeGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "YawPitchRoll", "Attitude", "deg");
         }
 
         public void ShowAccelerationGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Acceleration", "Acceleration", "m / s^2");
         }
 
         public void ShowAccelerationLinearNedGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "AccelerationLinearNed", "Acceleration (Linear NED)", "m / s^2");
         }
 
         public void ShowMagneticGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Magnetic", "Magnetic", "gauss");
         }
 
         public void ShowAngularRateGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "AngularRate", "Angular Rate", "degs / sec");
         }
 
         public void ShowUncompensatedAngularRateGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "UncompensatedAngularRate", "Uncompensated Angular Rate", "degs / sec");
         }
 
         public void ShowTemperatureGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Temperature", "Temperature", "C");
         }
 
         public void ShowPressureGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Pressure", "Pressure", "kPa");
         }
 
         public void ShowLocationGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Position", "Position", "deg");
         }
 
         public void ShowAttitudeUncertaintyGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "AttitudeUncertainty", "Attitude Uncertainty", "deg");
         }
 
         public void ShowVelocityGraph(Sensor sensor)
         {
+            ShowSensorGraph(sensor, "Velocity", "Velocity", "m / s");
         }
 
         public void ShowGpsStatus(Sensor sensor)
@@ -406,14 +512,31 @@ namespace TorteDex.SensorExplorer
 
         public void DisplayNewUnassignedDynamicGraph()
         {
+            GraphingSystem.AddGraph(null, string.Empty);
         }
 
         public void RequestCloseAssignedDynamicGraph(DynamicGraphType graphType)
         {
+            GraphingSystem.RemoveGraph(GraphingSystem.GetDynamicGraph(graphType));
         }
 
+        /// <summary>
+        /// Opens a graph of the selected sensor's stream of that type and keeps it as that type's
+        /// graph until it is closed.
+        /// </summary>
         public void RequestDisplayAssignedDynamicGraph(DynamicGraphType graphType)
         {
+            var sensor = ElementRepository.PrimarySelectedElement as Sensor;
+            if (sensor == null)
+            {
+                KryptonMessageBox.Show("Select the sensor to graph first.", "Dynamic Graphs", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            var graph = ShowSensorGraph(sensor, DynamicGraphStreams[graphType], graphType.ToString(), DynamicGraphAxes[graphType]);
+            if (graph != null)
+            {
+                GraphingSystem.AssignDynamicGraph(graphType, graph);
+            }
         }
 
         #endregion

@@ -13,7 +13,6 @@ using TorteDex.Maths.LinearAlgebra;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Model.Graphing;
-using TorteDex.SensorExplorer.Views.Resources;
 using Range = TorteDex.SensorExplorer.Model.Graphing.Range;
 using Legend = TorteDex.SensorExplorer.Model.Graphing.Legend;
 using Graph = TorteDex.SensorExplorer.Model.Graphing.Graph;
@@ -69,14 +68,13 @@ namespace TorteDex.SensorExplorer.Views.Graphing
         {
             TheGraph = graph;
 
+            InitializeContextMenu();
             SetupGraphs();
 
             TheGraph.PropertyChanged += GraphPropertyChanged;
             TheGraph.Plots.CollectionChanged += PlotsCollectionChanged;
             TheGraph.XAxes.CollectionChanged += GraphXAxesCollectionChanged;
             TheGraph.YAxes.CollectionChanged += GraphYAxesCollectionChanged;
-
-            InitializeContextMenu();
 
             SyncGraphTextColor();
             SyncGraphBackgroundColor();

@@ -46,8 +46,14 @@ namespace TorteDex.SensorExplorer.Model
             get { return _values; }
         }
 
+        /// <summary>
+        /// The newest value, or null before the first.
+        /// </summary>
+        public object LastValue { get; private set; }
+
         public void Append(DateTime time, object value)
         {
+            LastValue = value;
             if (IsRecorded)
             {
                 _times.Add(time);

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using TorteDex.SensorExplorer.Model.Data;
+using TorteDex.SensorExplorer.Model.Graphing;
+using TorteDex.SensorExplorer.Model.Graphs;
 using TorteDex.SensorExplorer.Model.Ui.Properties;
 using TorteDex.SensorExplorer.Views.ItemProperty.UiProperties;
 
@@ -65,7 +67,7 @@ namespace TorteDex.SensorExplorer.Model
 
         public bool DoUiPropertiesExistForElement(object element)
         {
-            return element is DataStream || element is IDataSet;
+            return element is DataStream || element is IDataSet || element is Graph;
         }
 
         public IUiProperties RetrieveUiProperties(object element)
@@ -74,6 +76,11 @@ namespace TorteDex.SensorExplorer.Model
             if (dataSet != null)
             {
                 return new DataSetProperties(dataSet, _dataSystem);
+            }
+            var graph = element as Graph;
+            if (graph != null)
+            {
+                return new GraphProperties(graph, new Graph[0]);
             }
             return new DataStreamProperties((DataStream)element);
         }

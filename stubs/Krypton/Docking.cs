@@ -80,7 +80,36 @@ namespace ComponentFactory.Krypton.Docking
     /// <summary>A workspace used as a dockspace or floating space; it reports which cell has the focus.</summary>
     public class KryptonSpace : KryptonWorkspace
     {
+        private Size _requestedSize;
+
         public event EventHandler<WorkspaceCellEventArgs> CellGainsFocus;
+
+        /// <summary>
+        /// Mono's window of a hidden docked control reports back the size it had before a size
+        /// was given, so the size given last is applied again when the space is shown.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if ((specified & BoundsSpecified.Size) != 0)
+            {
+                _requestedSize = new Size(width, height);
+            }
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible || _requestedSize.IsEmpty) return;
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right)
+            {
+                Width = _requestedSize.Width;
+            }
+            else if (Dock == DockStyle.Top || Dock == DockStyle.Bottom)
+            {
+                Height = _requestedSize.Height;
+            }
+        }
 
         public event EventHandler<WorkspaceCellEventArgs> CellLosesFocus;
 

@@ -21,15 +21,17 @@ namespace TorteDex.SensorExplorer.Model.Systems
     public class SensorSystem : ISensorSystem
     {
         private const string SystemName = "Sensors";
+        private const string LinearNedAccelerationName = "AccelerationLinearNed";
+        private const double StandardGravity = 9.80665;
         private const string ConfigurationFileHeader = "Sensor Explorer sensor configuration";
 
         private static readonly Dictionary<string, string> Units = new Dictionary<string, string>
         {
             { "YawPitchRoll", "deg" }, { "Magnetic", "gauss" }, { "Acceleration", "m/s^2" },
-            { "AngularRate", "rad/s" }, { "UncompensatedAngularRate", "rad/s" }, { "Temperature", "C" },
+            { "AngularRate", "deg/s" }, { "UncompensatedAngularRate", "deg/s" }, { "Temperature", "K" },
             { "Pressure", "kPa" }, { "Position", "deg, deg, m" }, { "Velocity", "m/s" },
             { "AttitudeUncertainty", "deg" }, { "PositionUncertainty", "m" }, { "VelocityUncertainty", "m/s" },
-            { "GpsCompassBaseline", "m" }
+            { "GpsCompassBaseline", "m" }, { LinearNedAccelerationName, "m/s^2" }
         };
 
         private readonly ElementRepository _elementRepository;
@@ -173,26 +175,41 @@ namespace TorteDex.SensorExplorer.Model.Systems
             if (_dataSystem.IsLiveDataPaused || !Sensors.Contains(sensor)) return;
             foreach (var value in e.Values)
             {
-                var dataStream = sensor.DataStreams.FirstOrDefault(ds => ds.Name == value.Key);
-                var converted = Convert(value.Key, value.Value);
-                if (dataStream == null)
-                {
-                    string units;
-                    Units.TryGetValue(value.Key, out units);
-                    dataStream = new DataStream(value.Key, converted.GetType(), units ?? string.Empty, sensor.Name);
-                    sensor.DataStreams.Add(dataStream);
-                    _dataSystem.DataStreams.Add(dataStream);
-                }
-                dataStream.Append(e.Time, converted);
+                Append(sensor, value.Key, e.Time, Convert(value.Key, value.Value));
+            }
+            double[] acceleration;
+            var attitude = sensor.DataStreams.FirstOrDefault(ds => ds.Name == "YawPitchRoll");
+            if (e.Values.TryGetValue("Acceleration", out acceleration) && attitude != null)
+            {
+                // Gravity removed in the north-east-down frame.
+                var ned = ((YawPitchRoll)attitude.LastValue).RotateBodyToNed(new Vector3(acceleration[0], acceleration[1], acceleration[2]));
+                Append(sensor, LinearNedAccelerationName, e.Time, new Vector3(ned.X, ned.Y, ned.Z + StandardGravity));
             }
         }
 
+        private void Append(Sensor sensor, string name, DateTime time, object value)
+        {
+            var dataStream = sensor.DataStreams.FirstOrDefault(ds => ds.Name == name);
+            if (dataStream == null)
+            {
+                string units;
+                Units.TryGetValue(name, out units);
+                dataStream = new DataStream(name, value.GetType(), units ?? string.Empty, sensor.Name);
+                sensor.DataStreams.Add(dataStream);
+                _dataSystem.DataStreams.Add(dataStream);
+            }
+            dataStream.Append(time, value);
+        }
+
         /// <summary>
-        /// Turns the device's numbers into the value type of their stream.
+        /// Turns the device's numbers into the value type of their stream: temperatures in kelvin
+        /// and angular rates in degrees per second, as the graphs take them.
         /// </summary>
         private static object Convert(string name, double[] values)
         {
             if (name == "YawPitchRoll") return YawPitchRoll.CreateFromDegs(values[0], values[1], values[2]);
+            if (name == "Temperature") return values[0] + 273.15;
+            if (name.EndsWith("AngularRate")) return new Vector3(values[0] * 180 / Math.PI, values[1] * 180 / Math.PI, values[2] * 180 / Math.PI);
             if (name == "Position") return Location.CreateFromLla(values[0], values[1], values[2]);
             if (values.Length == 1) return values[0];
             if (values.Length == 3) return new Vector3(values[0], values[1], values[2]);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -9,43 +10,45 @@ using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 namespace TorteDex.SensorExplorer.Model.Graphs
 {
     /// <summary>
-    /// The options of all graphs, as the Properties page shows them for "(all graphs)": a change
+    /// The options of a graph as the Properties page shows them. For "(all graphs)" a change
     /// applies to the global options and to every graph.
     /// </summary>
-    public class GlobalGraphProperties : IUiProperties
+    public class GraphProperties : IUiProperties
     {
-        private readonly GraphingSystem _graphingSystem;
+        private readonly Graph _graph;
+        private readonly IEnumerable<Graph> _followingGraphs;
 
-        public GlobalGraphProperties(GraphingSystem graphingSystem)
+        public GraphProperties(Graph graph, IEnumerable<Graph> followingGraphs)
         {
-            _graphingSystem = graphingSystem;
+            _graph = graph;
+            _followingGraphs = followingGraphs;
         }
 
         [Category("Appearance"), Description("The background colour of the graphs.")]
         public Color BackgroundColor
         {
-            get { return _graphingSystem.GlobalGraphOptions.BackgroundColor; }
+            get { return _graph.BackgroundColor; }
             set { Apply(g => g.BackgroundColor = value); }
         }
 
         [Category("Appearance"), Description("The border colour of the graphs.")]
         public Color BorderColor
         {
-            get { return _graphingSystem.GlobalGraphOptions.BorderColor; }
+            get { return _graph.BorderColor; }
             set { Apply(g => g.BorderColor = value); }
         }
 
         [Category("Appearance"), Description("The text colour of the graphs.")]
         public Color TextColor
         {
-            get { return _graphingSystem.GlobalGraphOptions.TextColor; }
+            get { return _graph.TextColor; }
             set { Apply(g => g.TextColor = value); }
         }
 
         [Category("Layout"), Description("How the plots of a graph are laid out.")]
         public Graph.GraphLayoutMode LayoutMode
         {
-            get { return _graphingSystem.GlobalGraphOptions.LayoutMode; }
+            get { return _graph.LayoutMode; }
             set { Apply(g => g.LayoutMode = value); }
         }
 
@@ -77,8 +80,8 @@ namespace TorteDex.SensorExplorer.Model.Graphs
 
         private void Apply(Action<Graph> change)
         {
-            change(_graphingSystem.GlobalGraphOptions);
-            foreach (var graph in _graphingSystem.Graphs)
+            change(_graph);
+            foreach (var graph in _followingGraphs)
             {
                 change(graph);
             }
