@@ -65,12 +65,6 @@ namespace TorteDex.SensorExplorer
             { DynamicGraphType.Magnetic, "Magnetic" }
         };
 
-        private static readonly Dictionary<DynamicGraphType, string> DynamicGraphAxes = new Dictionary<DynamicGraphType, string>
-        {
-            { DynamicGraphType.Attitude, "deg" }, { DynamicGraphType.Position, "deg" }, { DynamicGraphType.Acceleration, "m / s^2" },
-            { DynamicGraphType.AngularRate, "degs / sec" }, { DynamicGraphType.Magnetic, "gauss" }
-        };
-
         private readonly string _settingsFolder;
         private readonly Dictionary<string, Action> _closablePages = new Dictionary<string, Action>();
         private readonly Dictionary<Graph, KryptonPage> _graphPages = new Dictionary<Graph, KryptonPage>();
@@ -86,13 +80,13 @@ namespace TorteDex.SensorExplorer
             LogView = new LogView();
             LogSystem = new LogSystem(LogView);
             DataSystem = new DataSystem();
-            DataLogger = new DataLogger();
             SimplePlayback = new SimplePlayback();
             GraphingSystem = new GraphingSystem();
             PrintSystem = new PrintSystem();
             DataImportSystem = new DataImportSystem();
             ElementRepository = DataSystem.ElementRepository;
             SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
+            DataLogger = new DataLogger(DataSystem, SensorSystem);
             var hacks = new Hacks();
 
             Menu = new MenuView(PrintSystem, DataImportSystem, this, GraphingSystem);
@@ -105,7 +99,31 @@ namespace TorteDex.SensorExplorer
             Menu.ChangeDisplayedObject += (s, e) => Menu.SelectedDisplayObject = _displayedObject = e.DisplayedObject;
             Menu.ChangeProjection += (s, e) => Menu.SelectedProjection = _projection = e.Projection;
             Menu.Exit += (s, e) => Workspace.Close();
-            ToolStrip.RequestChangeDataMode += (s, e) => DataSystem.DataMode = e.Item;
+            ToolStrip.RequestChangeDataMode += (s, e) =>
+            {
+                DataSystem.DataMode = e.Item;
+                if (e.Item == DataMode.Live) SimplePlayback.Stop();
+            };
+            ToolStrip.RequestStartDataLogging += (s, e) => DataLogger.StartRecording();
+            ToolStrip.RequestStopDataLogging += (s, e) =>
+            {
+                var dataSet = DataLogger.StopRecording();
+                if (dataSet != null) LogSystem.Log(LogLevel.Info, "Data", "Recorded " + dataSet.Name + ": " + dataSet.RecordCount + " records.");
+            };
+            ToolStrip.RequestStartDataPlayback += (s, e) =>
+            {
+                DataSystem.DataMode = DataMode.Playback;
+                SimplePlayback.Play();
+            };
+            ToolStrip.RequestStopDataPlayback += (s, e) => SimplePlayback.Stop();
+            SimplePlayback.PlaybackStarting += (s, e) =>
+            {
+                var dataStreams = SimplePlayback.LoadedPlaybackData.DataStreams.ToList();
+                foreach (var view in _graphPages.Values.Select(p => (NiSimpleGraphView)p.Controls[0]).Where(v => v.TheGraph.Plots.Any(p => dataStreams.Contains(p.DataStream))))
+                {
+                    view.PurgeData();
+                }
+            };
 
             ProjectView = new ProjectView(GraphingSystem, DataSystem, new ProjectSystem(), this, DataLogger, SimplePlayback,
                                           SensorSystem, hacks, new MapSystem(), ElementRepository);
@@ -129,6 +147,16 @@ namespace TorteDex.SensorExplorer
             SensorList.RequestRemoveItem += (s, e) =>
             {
                 foreach (var item in SensorList.SelectedItems.ToList()) SensorSystem.Disconnect((Sensor)item.Tag);
+            };
+            ProjectView.RequestPlaybackDataSet += (s, e) =>
+            {
+                SimplePlayback.LoadedPlaybackData = e.Item;
+                DataSystem.DataMode = DataMode.Playback;
+            };
+            ProjectView.RequestDeleteDataSet += (s, e) =>
+            {
+                if (SimplePlayback.LoadedPlaybackData == e.Item) SimplePlayback.LoadedPlaybackData = null;
+                ElementRepository.RemoveElement(Common.DataSetTypeId, e.Item);
             };
             ProjectView.RequestPerformSensorCommand += (s, e) => e.Item2(e.Item1, EventArgs.Empty);
             ToolStrip.RequestTareCurrentSensor += (s, e) =>
@@ -319,20 +347,16 @@ namespace TorteDex.SensorExplorer
         /// Opens a graph of one of the sensor's streams; a sensor without that stream gets a
         /// message instead.
         /// </summary>
-        private Graph ShowSensorGraph(Sensor sensor, string streamName, string quantity, string yAxisName)
+        private Graph ShowSensorGraph(Sensor sensor, string streamName)
         {
             var dataStream = sensor.DataStreams.FirstOrDefault(ds => ds.Name == streamName);
             if (dataStream == null)
             {
+                var quantity = GraphingSystem.StreamGraphs[streamName][0];
                 KryptonMessageBox.Show(sensor.Name + " gives no " + quantity + " data.", quantity, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return null;
             }
-            var graph = GraphingSystem.AddStreamGraph(quantity, dataStream, yAxisName);
-            if (streamName == "Position")
-            {
-                graph.LayoutMode = Graph.GraphLayoutMode.IndependentlyScaled;
-            }
-            return graph;
+            return GraphingSystem.AddStreamGraph(dataStream, sensor.Name);
         }
 
         /// <summary>
@@ -417,57 +441,57 @@ namespace TorteDex.SensorExplorer
 
         public void ShowAttitudeGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "YawPitchRoll", "Attitude", "deg");
+            ShowSensorGraph(sensor, "YawPitchRoll");
         }
 
         public void ShowAccelerationGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Acceleration", "Acceleration", "m / s^2");
+            ShowSensorGraph(sensor, "Acceleration");
         }
 
         public void ShowAccelerationLinearNedGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "AccelerationLinearNed", "Acceleration (Linear NED)", "m / s^2");
+            ShowSensorGraph(sensor, "AccelerationLinearNed");
         }
 
         public void ShowMagneticGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Magnetic", "Magnetic", "gauss");
+            ShowSensorGraph(sensor, "Magnetic");
         }
 
         public void ShowAngularRateGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "AngularRate", "Angular Rate", "degs / sec");
+            ShowSensorGraph(sensor, "AngularRate");
         }
 
         public void ShowUncompensatedAngularRateGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "UncompensatedAngularRate", "Uncompensated Angular Rate", "degs / sec");
+            ShowSensorGraph(sensor, "UncompensatedAngularRate");
         }
 
         public void ShowTemperatureGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Temperature", "Temperature", "C");
+            ShowSensorGraph(sensor, "Temperature");
         }
 
         public void ShowPressureGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Pressure", "Pressure", "kPa");
+            ShowSensorGraph(sensor, "Pressure");
         }
 
         public void ShowLocationGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Position", "Position", "deg");
+            ShowSensorGraph(sensor, "Position");
         }
 
         public void ShowAttitudeUncertaintyGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "AttitudeUncertainty", "Attitude Uncertainty", "deg");
+            ShowSensorGraph(sensor, "AttitudeUncertainty");
         }
 
         public void ShowVelocityGraph(Sensor sensor)
         {
-            ShowSensorGraph(sensor, "Velocity", "Velocity", "m / s");
+            ShowSensorGraph(sensor, "Velocity");
         }
 
         public void ShowGpsStatus(Sensor sensor)
@@ -488,6 +512,26 @@ namespace TorteDex.SensorExplorer
 
         public void ShowAccuracyGraph(string dataSetName, DataStream[] streams)
         {
+            var graph = GraphingSystem.AddGraph("Accuracy (" + dataSetName + ")", string.Empty);
+            graph.LayoutMode = Graph.GraphLayoutMode.IndependentlyScaled;
+            foreach (var dataStream in streams)
+            {
+                GraphingSystem.AddPlots(graph, dataStream);
+            }
+            ShowRecordedValues(graph);
+        }
+
+        public void ShowDataSetGraph(DataStream dataStream, string dataSetName)
+        {
+            ShowRecordedValues(GraphingSystem.AddStreamGraph(dataStream, dataSetName));
+        }
+
+        private static void ShowRecordedValues(Graph graph)
+        {
+            foreach (var plot in graph.Plots)
+            {
+                plot.Show(plot.DataStream.Times.ToArray(), plot.DataStream.Values.ToArray());
+            }
         }
 
         public void DisplayTerminalTool(Sensor sensor)
@@ -532,7 +576,7 @@ namespace TorteDex.SensorExplorer
                 KryptonMessageBox.Show("Select the sensor to graph first.", "Dynamic Graphs", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            var graph = ShowSensorGraph(sensor, DynamicGraphStreams[graphType], graphType.ToString(), DynamicGraphAxes[graphType]);
+            var graph = ShowSensorGraph(sensor, DynamicGraphStreams[graphType]);
             if (graph != null)
             {
                 GraphingSystem.AssignDynamicGraph(graphType, graph);

@@ -53,12 +53,21 @@ namespace TorteDex.SensorExplorer.Model
 
         public void Append(DateTime time, object value)
         {
-            LastValue = value;
             if (IsRecorded)
             {
                 _times.Add(time);
                 _values.Add(value);
             }
+            Play(time, value);
+        }
+
+        /// <summary>
+        /// Hands a value to the stream's listeners without keeping it: a recorded value played
+        /// back.
+        /// </summary>
+        public void Play(DateTime time, object value)
+        {
+            LastValue = value;
             var handler = TimedDataAppended;
             if (handler != null)
             {

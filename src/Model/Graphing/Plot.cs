@@ -56,12 +56,19 @@ namespace TorteDex.SensorExplorer.Model.Graphing
             DataStream.TimedDataAppended -= DataStreamTimedDataAppended;
         }
 
-        private void DataStreamTimedDataAppended(object sender, TimedDataAppendedEventArgs e)
+        /// <summary>
+        /// Shows values of the stream, such as those a data set recorded.
+        /// </summary>
+        public void Show(DateTime[] times, object[] values)
         {
             var handler = TimedDataAppended;
             if (handler == null) return;
-            var values = _property == null ? e.YValues : e.YValues.Select(_property.GetValue).ToArray();
-            handler(this, new TimedDataAppendedEventArgs(e.XValues, values));
+            handler(this, new TimedDataAppendedEventArgs(times, _property == null ? values : values.Select(_property.GetValue).ToArray()));
+        }
+
+        private void DataStreamTimedDataAppended(object sender, TimedDataAppendedEventArgs e)
+        {
+            Show(e.XValues, e.YValues);
         }
     }
 }

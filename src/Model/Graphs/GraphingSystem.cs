@@ -63,12 +63,32 @@ namespace TorteDex.SensorExplorer.Model.Graphs
         }
 
         /// <summary>
-        /// Adds a graph named after the quantity and the stream's source with a plot of each
-        /// component of the stream.
+        /// The streams the program graphs by name: the quantity a graph of the stream shows, and
+        /// its axis.
         /// </summary>
-        public Graph AddStreamGraph(string quantity, DataStream dataStream, string yAxisName)
+        public static readonly Dictionary<string, string[]> StreamGraphs = new Dictionary<string, string[]>
         {
-            var graph = AddGraph(quantity + " (" + dataStream.SourceId + ")", yAxisName);
+            { "YawPitchRoll", new[] { "Attitude", "deg" } }, { "Acceleration", new[] { "Acceleration", "m / s^2" } },
+            { "AccelerationLinearNed", new[] { "Acceleration (Linear NED)", "m / s^2" } }, { "Magnetic", new[] { "Magnetic", "gauss" } },
+            { "AngularRate", new[] { "Angular Rate", "degs / sec" } },
+            { "UncompensatedAngularRate", new[] { "Uncompensated Angular Rate", "degs / sec" } },
+            { "Temperature", new[] { "Temperature", "C" } }, { "Pressure", new[] { "Pressure", "kPa" } },
+            { "Position", new[] { "Position", "deg" } }, { "AttitudeUncertainty", new[] { "Attitude Uncertainty", "deg" } },
+            { "Velocity", new[] { "Velocity", "m / s" } }
+        };
+
+        /// <summary>
+        /// Adds a graph of the stream, named after its quantity and its source, with a plot of
+        /// each component of the stream; positions are scaled independently.
+        /// </summary>
+        public Graph AddStreamGraph(DataStream dataStream, string sourceName)
+        {
+            var graphKind = StreamGraphs[dataStream.Name];
+            var graph = AddGraph(graphKind[0] + " (" + sourceName + ")", graphKind[1]);
+            if (dataStream.Name == "Position")
+            {
+                graph.LayoutMode = Graph.GraphLayoutMode.IndependentlyScaled;
+            }
             AddPlots(graph, dataStream);
             return graph;
         }

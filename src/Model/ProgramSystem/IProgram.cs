@@ -45,6 +45,8 @@ namespace TorteDex.SensorExplorer.Model.ProgramSystem
 
         void ShowAccuracyGraph(string dataSetName, DataStream[] streams);
 
+        void ShowDataSetGraph(DataStream dataStream, string dataSetName);
+
         void DisplayTerminalTool(Sensor sensor);
 
         void DisplayTerminalTool();

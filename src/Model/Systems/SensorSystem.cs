@@ -10,6 +10,7 @@ using TorteDex.Maths.Navigation;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Model.DeviceConnect;
 using TorteDex.SensorExplorer.Model.Logging;
+using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Views.ItemProperty.UiProperties;
 
 namespace TorteDex.SensorExplorer.Model.Systems
@@ -172,7 +173,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
 
         private void Feed(Sensor sensor, VnAsyncDataEventArgs e)
         {
-            if (_dataSystem.IsLiveDataPaused || !Sensors.Contains(sensor)) return;
+            if (_dataSystem.IsLiveDataPaused || _dataSystem.DataMode != DataMode.Live || !Sensors.Contains(sensor)) return;
             foreach (var value in e.Values)
             {
                 Append(sensor, value.Key, e.Time, Convert(value.Key, value.Value));

@@ -45,7 +45,6 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 			_dataSystem = dataSystem;
 			_program = program;
 			ModelObject.PropertyChanged += DataSetPropertyChanged;
-			AllowModifyingText = false;
 			CreateTopLevelFolders();
 			foreach (var ds in ModelObject.DataStreams)
 				DataStreamAdded(ds);
