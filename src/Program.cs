@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -99,6 +101,10 @@ namespace TorteDex.SensorExplorer
             Menu.ChangeDisplayedObject += (s, e) => Menu.SelectedDisplayObject = _displayedObject = e.DisplayedObject;
             Menu.ChangeProjection += (s, e) => Menu.SelectedProjection = _projection = e.Projection;
             Menu.Exit += (s, e) => Workspace.Close();
+            Menu.HelpContents += (s, e) => OpenThroughDesktop(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SensorExplorerHelp.html"));
+            Menu.Website += (s, e) => OpenThroughDesktop(ConfigurationManager.AppSettings["Website"]);
+            Menu.About += (s, e) => KryptonMessageBox.Show("Sensor Explorer" + Environment.NewLine + "Version " + typeof(SensorExplorerProgram).Assembly.GetName().Version,
+                                                           "About Sensor Explorer", MessageBoxButtons.OK, MessageBoxIcon.Information);
             ToolStrip.RequestChangeDataMode += (s, e) =>
             {
                 DataSystem.DataMode = e.Item;
@@ -550,8 +556,28 @@ namespace TorteDex.SensorExplorer
         {
         }
 
+        /// <summary>
+        /// Opens the folder of the help's supplement files, made when missing.
+        /// </summary>
         public void BrowseHelpSupplementFiles()
         {
+            var folder = Path.Combine(_settingsFolder, "Supplement Files");
+            Directory.CreateDirectory(folder);
+            OpenThroughDesktop(folder);
+        }
+
+        /// <summary>
+        /// Opens a file, folder or address with the desktop's program for it. Mono hands no
+        /// document to the desktop on Linux, so there the desktop's opener is asked directly.
+        /// </summary>
+        private static void OpenThroughDesktop(string target)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start("xdg-open", "\"" + target + "\"");
+                return;
+            }
+            Process.Start(target);
         }
 
         public void DisplayNewUnassignedDynamicGraph()
