@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TorteDex.Gis;
-using TorteDex.Maths.Base;
 using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Graphics;

@@ -11,6 +11,7 @@ using System.Xml;
 using ComponentFactory.Krypton.Navigator;
 using ComponentFactory.Krypton.Toolkit;
 using TorteDex.Devices;
+using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Model.Graphics;
@@ -24,6 +25,7 @@ using TorteDex.SensorExplorer.Model.Printing;
 using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Model.Projects;
 using TorteDex.SensorExplorer.Model.Systems;
+using TorteDex.SensorExplorer.Views;
 using TorteDex.SensorExplorer.Views.Device;
 using TorteDex.SensorExplorer.Views.Graphing;
 using TorteDex.SensorExplorer.Views.ItemList;
@@ -68,6 +70,8 @@ namespace TorteDex.SensorExplorer
         };
 
         private readonly string _settingsFolder;
+        private readonly Hacks _hacks;
+        private readonly List<MultiSensorGraphicsView> _graphicsViews = new List<MultiSensorGraphicsView>();
         private readonly Dictionary<string, Action> _closablePages = new Dictionary<string, Action>();
         private readonly Dictionary<Graph, KryptonPage> _graphPages = new Dictionary<Graph, KryptonPage>();
         private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
@@ -89,7 +93,7 @@ namespace TorteDex.SensorExplorer
             ElementRepository = DataSystem.ElementRepository;
             SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
             DataLogger = new DataLogger(DataSystem, SensorSystem);
-            var hacks = new Hacks();
+            _hacks = new Hacks();
 
             Menu = new MenuView(PrintSystem, DataImportSystem, this, GraphingSystem);
             ToolStrip = new ToolStripView(DataSystem, DataLogger, SimplePlayback);
@@ -98,8 +102,16 @@ namespace TorteDex.SensorExplorer
 
             Menu.SelectedDisplayObject = _displayedObject;
             Menu.SelectedProjection = _projection;
-            Menu.ChangeDisplayedObject += (s, e) => Menu.SelectedDisplayObject = _displayedObject = e.DisplayedObject;
-            Menu.ChangeProjection += (s, e) => Menu.SelectedProjection = _projection = e.Projection;
+            Menu.ChangeDisplayedObject += (s, e) =>
+            {
+                Menu.SelectedDisplayObject = _displayedObject = e.DisplayedObject;
+                _graphicsViews.ForEach(v => v.DisplayedObject = _displayedObject);
+            };
+            Menu.ChangeProjection += (s, e) =>
+            {
+                Menu.SelectedProjection = _projection = e.Projection;
+                _graphicsViews.ForEach(v => v.Projection = _projection);
+            };
             Menu.Exit += (s, e) => Workspace.Close();
             Menu.HelpContents += (s, e) => OpenThroughDesktop(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SensorExplorerHelp.html"));
             Menu.Website += (s, e) => OpenThroughDesktop(ConfigurationManager.AppSettings["Website"]);
@@ -132,7 +144,7 @@ namespace TorteDex.SensorExplorer
             };
 
             ProjectView = new ProjectView(GraphingSystem, DataSystem, new ProjectSystem(), this, DataLogger, SimplePlayback,
-                                          SensorSystem, hacks, new MapSystem(), ElementRepository);
+                                          SensorSystem, _hacks, new MapSystem(), ElementRepository);
             ProjectView.UserChangedSelectedDomainObject += (s, e) => ElementRepository.PrimarySelectedElement = e.SelectedDomainObject;
             SensorList = new ItemListView();
             SensorList.SelectedItems.CollectionChanged += (s, e) =>
@@ -443,6 +455,7 @@ namespace TorteDex.SensorExplorer
 
         public void Show3DView(Sensor sensor)
         {
+            Show3DView("3D View (" + sensor.Name + ")", () => new[] { sensor });
         }
 
         public void ShowAttitudeGraph(Sensor sensor)
@@ -550,6 +563,41 @@ namespace TorteDex.SensorExplorer
 
         public void DisplayDualSensorAlignmentTool()
         {
+            Show3DView("Sensor Alignment", () => SensorSystem.Sensors);
+        }
+
+        /// <summary>
+        /// A 3D page in the centre area that follows the attitude of the sensors, live or played
+        /// back, until it closes.
+        /// </summary>
+        private void Show3DView(string name, Func<IEnumerable<Sensor>> sensors)
+        {
+            var view = new MultiSensorGraphicsView(_hacks) { PageName = name, Projection = _projection, DisplayedObject = _displayedObject };
+            var timer = new System.Windows.Forms.Timer { Interval = 30 };
+            timer.Tick += (s, e) => view.SetDisplayedAttitudes(sensors().Select(CurrentAttitude).Where(a => a != null).Select(a => new Attitude(a)));
+            var page = RegisterPage(view.UniqueName, view, () =>
+            {
+                timer.Dispose();
+                _graphicsViews.Remove(view);
+                ClosePage((KryptonPage)view.Parent);
+            });
+            page.Text = name;
+            _graphicsViews.Add(view);
+            Workspace.DisplayPageInCenterArea(page.UniqueName);
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The sensor's latest attitude; while a data set plays back, the attitude it recorded
+        /// of the sensor.
+        /// </summary>
+        private YawPitchRoll CurrentAttitude(Sensor sensor)
+        {
+            var dataStreams = DataSystem.DataMode == DataMode.Playback && SimplePlayback.LoadedPlaybackData != null
+                ? SimplePlayback.LoadedPlaybackData.DataStreams.Where(ds => ds.SourceId == sensor.Name)
+                : sensor.DataStreams;
+            var attitude = dataStreams.FirstOrDefault(ds => ds.Name == "YawPitchRoll");
+            return attitude == null ? null : attitude.LastValue as YawPitchRoll;
         }
 
         public void DisplayCrcCalculator()

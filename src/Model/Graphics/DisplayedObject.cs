@@ -10,6 +10,15 @@ namespace TorteDex.SensorExplorer.Model.Graphics
         TorteDexCube
     }
 
+    /// <summary>
+    /// Where the express card sits on the drawn object.
+    /// </summary>
+    public enum ExpressCardLocation
+    {
+        Left,
+        Right
+    }
+
     public enum ProjectionType
     {
         Perspective,
