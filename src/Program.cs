@@ -146,7 +146,7 @@ namespace TorteDex.SensorExplorer
             ProjectView = new ProjectView(GraphingSystem, DataSystem, new ProjectSystem(), this, DataLogger, SimplePlayback,
                                           SensorSystem, _hacks, new MapSystem(), ElementRepository);
             ProjectView.UserChangedSelectedDomainObject += (s, e) => ElementRepository.PrimarySelectedElement = e.SelectedDomainObject;
-            SensorList = new ItemListView();
+            SensorList = new ItemListView { IsViewOptionsEnabled = false };
             SensorList.SelectedItems.CollectionChanged += (s, e) =>
             {
                 if (SensorList.SelectedItems.Count > 0) ElementRepository.PrimarySelectedElement = SensorList.SelectedItems[0].Tag;
