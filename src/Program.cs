@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -11,6 +12,8 @@ using System.Xml;
 using ComponentFactory.Krypton.Navigator;
 using ComponentFactory.Krypton.Toolkit;
 using TorteDex.Devices;
+using TorteDex.Maths;
+using TorteDex.Maths.LinearAlgebra;
 using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
@@ -61,6 +64,11 @@ namespace TorteDex.SensorExplorer
         private const string PropertiesPageName = "Properties";
         private const string LogPageName = "Log";
         private const string ConfigurationFileFilter = "Sensor configuration (*.txt)|*.txt|All files (*.*)|*.*";
+        private const string HsiTitle = "Hard/Soft Iron Calibration";
+        private const int HsiRegister = 23;
+
+        // The simulated sensor turns through enough directions for a calibration within a minute.
+        private static readonly TimeSpan HsiCollectionTime = TimeSpan.FromSeconds(60);
 
         private static readonly Dictionary<DynamicGraphType, string> DynamicGraphStreams = new Dictionary<DynamicGraphType, string>
         {
@@ -74,6 +82,7 @@ namespace TorteDex.SensorExplorer
         private readonly List<MultiSensorGraphicsView> _graphicsViews = new List<MultiSensorGraphicsView>();
         private readonly Dictionary<string, Action> _closablePages = new Dictionary<string, Action>();
         private readonly Dictionary<Graph, KryptonPage> _graphPages = new Dictionary<Graph, KryptonPage>();
+        private readonly Dictionary<Sensor, HardSoftIron> _hsiResults = new Dictionary<Sensor, HardSoftIron>();
         private DisplayedObject _displayedObject = DisplayedObject.Vn100Rugged;
         private ProjectionType _projection = ProjectionType.Perspective;
 
@@ -177,6 +186,7 @@ namespace TorteDex.SensorExplorer
                 ElementRepository.RemoveElement(Common.DataSetTypeId, e.Item);
             };
             ProjectView.RequestPerformSensorCommand += (s, e) => e.Item2(e.Item1, EventArgs.Empty);
+            ProjectView.RequestAction += ProjectViewRequestAction;
             ToolStrip.RequestTareCurrentSensor += (s, e) =>
             {
                 var sensor = ElementRepository.PrimarySelectedElement as Sensor;
@@ -417,6 +427,77 @@ namespace TorteDex.SensorExplorer
             page.Controls[0].Dispose();
         }
 
+        private void ProjectViewRequestAction(object sender, RequestActionEventArgs e)
+        {
+            if (e.ActionType == RequestAction.Perform3dHsiNew || e.ActionType == RequestAction.Perform2dHsi)
+            {
+                PerformHsi((Sensor)e.ActionArguments, e.ActionType == RequestAction.Perform3dHsiNew);
+            }
+            else if (e.ActionType == RequestAction.WriteLastComputedHsiParameters)
+            {
+                WriteHsi((Sensor)e.ActionArguments);
+            }
+        }
+
+        /// <summary>
+        /// Collects the sensor's magnetic values while the user turns it, fits the hard/soft iron
+        /// compensation to them and logs it; too few or too flat samples give a message instead.
+        /// </summary>
+        private void PerformHsi(Sensor sensor, bool threeD)
+        {
+            var magnetic = sensor.DataStreams.FirstOrDefault(ds => ds.Name == "Magnetic");
+            if (magnetic == null)
+            {
+                KryptonMessageBox.Show(sensor.Name + " gives no magnetic data.", HsiTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            var kind = threeD ? "3D" : "2D";
+            RunSensorTask(HsiTitle, () =>
+            {
+                // The values are compensated with the register already: the fit takes them without it.
+                var r = ((VnDevice)sensor.LowLevelAccess).ReadRegister(HsiRegister).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                var current = new HardSoftIron(new[,] { { r[0], r[1], r[2] }, { r[3], r[4], r[5] }, { r[6], r[7], r[8] } }, new Vector3(r[9], r[10], r[11]));
+                using (var view = new HsiCollectionView(magnetic, HsiCollectionTime))
+                {
+                    view.Text = kind + " " + HsiTitle + " - " + sensor.Name;
+                    if (view.ShowDialog(Workspace) != DialogResult.OK) return;
+                    try
+                    {
+                        var measured = current.Undo(view.Samples);
+                        var result = threeD ? HardSoftIron.Fit3d(measured) : HardSoftIron.Fit2d(measured);
+                        _hsiResults[sensor] = result;
+                        LogSystem.Log(LogLevel.Info, HsiTitle, kind + " calibration of " + sensor.Name + " from " + view.Samples.Count + " samples: " + result + ".");
+                    }
+                    catch (ArgumentException ex)
+                    {
+                        LogSystem.Log(LogLevel.Warning, HsiTitle, kind + " calibration of " + sensor.Name + ": " + ex.Message);
+                        KryptonMessageBox.Show(ex.Message, HsiTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Writes the sensor's last computed hard/soft iron compensation into its register.
+        /// </summary>
+        private void WriteHsi(Sensor sensor)
+        {
+            HardSoftIron result;
+            if (!_hsiResults.TryGetValue(sensor, out result))
+            {
+                KryptonMessageBox.Show("No hard/soft iron calibration of " + sensor.Name + " has been computed yet.", HsiTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            var values = Enumerable.Range(0, 9).Select(i => result.SoftIron[i / 3, i % 3])
+                                   .Concat(new[] { result.HardIron.X, result.HardIron.Y, result.HardIron.Z })
+                                   .Select(v => v.ToString("F6", CultureInfo.InvariantCulture)).ToArray();
+            RunSensorTask(HsiTitle, () =>
+            {
+                ((VnDevice)sensor.LowLevelAccess).WriteRegister(HsiRegister, values);
+                LogSystem.Log(LogLevel.Info, HsiTitle, "Wrote " + result + " to " + sensor.Name + ".");
+            });
+        }
+
         #region IProgram
 
         public void RequestSaveSensorConfiguration(Sensor sensor)
@@ -424,7 +505,7 @@ namespace TorteDex.SensorExplorer
             using (var dialog = new SaveFileDialog { Filter = ConfigurationFileFilter, FileName = sensor.Name + ".txt" })
             {
                 if (dialog.ShowDialog(Workspace) != DialogResult.OK) return;
-                RunSensorFileTask("Save Configuration", () => SensorSystem.SaveConfiguration(sensor, dialog.FileName));
+                RunSensorTask("Save Configuration", () => SensorSystem.SaveConfiguration(sensor, dialog.FileName));
             }
         }
 
@@ -433,14 +514,14 @@ namespace TorteDex.SensorExplorer
             using (var dialog = new OpenFileDialog { Filter = ConfigurationFileFilter })
             {
                 if (dialog.ShowDialog(Workspace) != DialogResult.OK) return;
-                RunSensorFileTask("Load Configuration", () => SensorSystem.LoadConfiguration(sensor, dialog.FileName));
+                RunSensorTask("Load Configuration", () => SensorSystem.LoadConfiguration(sensor, dialog.FileName));
             }
         }
 
         /// <summary>
-        /// Runs a task between a sensor and a file; a failure is logged and shown.
+        /// Runs a task that talks to a sensor or a file; a failure is logged and shown.
         /// </summary>
-        private void RunSensorFileTask(string title, Action task)
+        private void RunSensorTask(string title, Action task)
         {
             try
             {

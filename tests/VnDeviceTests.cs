@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Pipes;
 using System.Text;
 using System.Threading;
 using TorteDex.Devices;
@@ -30,16 +31,19 @@ namespace TorteDex.SensorExplorer.Tests
         {
             var corrupted = YmrLine.Replace("+010.123", "+011.123");
             var bytes = Encoding.ASCII.GetBytes(YmrLine + "\r\n" + corrupted + "\r\n" + YmrLine + "\r\n");
-            using (var device = new VnDevice(new MemoryStream(bytes), "test"))
+            using (var sender = new AnonymousPipeServerStream(PipeDirection.Out))
+            using (var device = new VnDevice(new AnonymousPipeClientStream(PipeDirection.In, sender.ClientSafePipeHandle), "test"))
             {
                 var asyncLines = 0;
                 device.AsyncDataReceived += (s, e) => Interlocked.Increment(ref asyncLines);
+                sender.Write(bytes, 0, bytes.Length);
+                sender.Flush();
                 var until = DateTime.Now.AddSeconds(5);
-                while (device.BadLineCount == 0 && DateTime.Now < until) Thread.Sleep(10);
-                Thread.Sleep(100);
+                while (asyncLines < 2 && DateTime.Now < until) Thread.Sleep(10);
 
                 Assert.Equal(1, device.BadLineCount);
                 Assert.Equal(2, asyncLines);
+                sender.Dispose();
             }
         }
 
