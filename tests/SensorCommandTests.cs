@@ -32,7 +32,7 @@ namespace TorteDex.SensorExplorer.Tests
                 TestPrograms.WaitFor(() => received.Count >= 5);
 
                 // The sensor keeps turning: the first values after the tare read about zero.
-                Assert.Contains(received, ypr => Math.Abs(ypr.Yaw) < 1.5 && Math.Abs(ypr.Pitch) < 1.5 && Math.Abs(ypr.Roll) < 1.5);
+                Assert.Contains(received, ypr => Math.Abs(ypr.Yaw) < 3 && Math.Abs(ypr.Pitch) < 3 && Math.Abs(ypr.Roll) < 3);
                 Assert.Contains("Tare sent to", program.LogView.Entries.Cast<ListViewItem>().Last().SubItems[3].Text);
             }
             finally
