@@ -98,8 +98,8 @@ namespace TorteDex.SensorExplorer
             SimplePlayback = new SimplePlayback();
             GraphingSystem = new GraphingSystem();
             PrintSystem = new PrintSystem();
-            DataImportSystem = new DataImportSystem();
             ElementRepository = DataSystem.ElementRepository;
+            DataImportSystem = new DataImportSystem(ElementRepository, Workspace, LogSystem);
             SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
             DataLogger = new DataLogger(DataSystem, SensorSystem);
             _hacks = new Hacks();
@@ -186,6 +186,9 @@ namespace TorteDex.SensorExplorer
                 ElementRepository.RemoveElement(Common.DataSetTypeId, e.Item);
             };
             ProjectView.RequestPerformSensorCommand += (s, e) => e.Item2(e.Item1, EventArgs.Empty);
+            var dataExportSystem = new DataExportSystem(Workspace, LogSystem);
+            ProjectView.RequestExportDataSet += (s, e) => dataExportSystem.PerformDataExport(e.Item);
+            ProjectView.RequestImportDataLog += (s, e) => DataImportSystem.PerformDataLogImport();
             ProjectView.RequestAction += ProjectViewRequestAction;
             ToolStrip.RequestTareCurrentSensor += (s, e) =>
             {

@@ -273,6 +273,18 @@ namespace ComponentFactory.Krypton.Toolkit
 
     public class KryptonNumericUpDown : NumericUpDown
     {
+        /// <summary>
+        /// The value, taking the text the user typed: Mono's NumericUpDown takes it only on Enter.
+        /// </summary>
+        public new decimal Value
+        {
+            get
+            {
+                ValidateEditText();
+                return base.Value;
+            }
+            set { base.Value = value; }
+        }
     }
 
     public class KryptonRichTextBox : RichTextBox

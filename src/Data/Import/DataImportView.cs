@@ -185,7 +185,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
             cell.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
             cell.DisplayMember = "DisplayName";
             cell.DropDownWidth = _dropDownPixelWidthForDataStreamType + 10;
-            cell.Items.AddRange(_availDataStreams);
+            cell.Items.AddRange(Array.ConvertAll(_availDataStreams, t => t.DisplayName));
         
             _dgvImportResults.Rows[0].Cells[columnIndex] = cell;
         }

@@ -121,7 +121,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
         public int SelectedAsyncCaptureFrequency
         {
             // The host reads this during RequestStartDataImport. It reflects the capture rate page
-            // even when that page was never shown, as happens for VnRef.
+            // even when that page was never shown, as happens for data logs.
             get { return _selectAsyncOutputFreqView.SelectedAsyncCaptureFrequency; }
         }
 
@@ -167,13 +167,13 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
 
             if (currentView == _selectImportFileView)
             {
-                // Asynchronous capture and internal files go to the capture rate page first. VnRef
+                // Asynchronous capture and internal files go to the capture rate page first. Data log
                 // files start the import straight from the first page.
                 if (_selectImportFileView.SelectedImportFileType == ImportFileType.AsynchronousCapture)
                 {
                     _panelMain.Controls.Add(_selectAsyncOutputFreqView);
                 }
-                else if (_selectImportFileView.SelectedImportFileType == ImportFileType.VnRef)
+                else if (_selectImportFileView.SelectedImportFileType == ImportFileType.SensorExplorerDataLog)
                 {
                     // The import runs synchronously inside this click. If it returns false, or if
                     // no handler is set, the dialog closes with Cancel.

@@ -26,7 +26,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
         private const double StandardGravity = 9.80665;
         private const string ConfigurationFileHeader = "Sensor Explorer sensor configuration";
 
-        private static readonly Dictionary<string, string> Units = new Dictionary<string, string>
+        internal static readonly Dictionary<string, string> Units = new Dictionary<string, string>
         {
             { "YawPitchRoll", "deg" }, { "Magnetic", "gauss" }, { "Acceleration", "m/s^2" },
             { "AngularRate", "deg/s" }, { "UncompensatedAngularRate", "deg/s" }, { "Temperature", "K" },
@@ -206,7 +206,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
         /// Turns the device's numbers into the value type of their stream: temperatures in kelvin
         /// and angular rates in degrees per second, as the graphs take them.
         /// </summary>
-        private static object Convert(string name, double[] values)
+        internal static object Convert(string name, double[] values)
         {
             if (name == "YawPitchRoll") return YawPitchRoll.CreateFromDegs(values[0], values[1], values[2]);
             if (name == "Temperature") return values[0] + 273.15;
