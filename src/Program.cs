@@ -28,7 +28,9 @@ using TorteDex.SensorExplorer.Model.Printing;
 using TorteDex.SensorExplorer.Model.ProgramSystem;
 using TorteDex.SensorExplorer.Model.Projects;
 using TorteDex.SensorExplorer.Model.Systems;
+using TorteDex.SensorExplorer.Model.Tools.Terminal;
 using TorteDex.SensorExplorer.Views;
+using TorteDex.SensorExplorer.Views.Data.Raw;
 using TorteDex.SensorExplorer.Views.Device;
 using TorteDex.SensorExplorer.Views.Graphing;
 using TorteDex.SensorExplorer.Views.ItemList;
@@ -36,6 +38,7 @@ using TorteDex.SensorExplorer.Views.ItemProperty;
 using TorteDex.SensorExplorer.Views.Logging;
 using TorteDex.SensorExplorer.Views.Menu;
 using TorteDex.SensorExplorer.Views.Projects;
+using TorteDex.SensorExplorer.Views.Terminal;
 using TorteDex.SensorExplorer.Views.ToolStrips;
 using TorteDex.SensorExplorer.Views.Workspace;
 
@@ -59,6 +62,7 @@ namespace TorteDex.SensorExplorer
     public class SensorExplorerProgram : IProgram
     {
         private const string LayoutFileName = "Layout.xml";
+        private const string CustomCommandsFileName = "CustomCommands.xml";
         private const string ProjectPageName = "Project";
         private const string SensorsPageName = "Sensors";
         private const string PropertiesPageName = "Properties";
@@ -77,7 +81,30 @@ namespace TorteDex.SensorExplorer
             { DynamicGraphType.Magnetic, "Magnetic" }
         };
 
+        /// <summary>
+        /// The status pages' streams: the title of each and the names of its components.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> StatusStreams = new Dictionary<string, string[]>
+        {
+            { "GpsStatus", new[] { "GPS", "Fix", "Satellites", "Time of Week (s)", "Week" } },
+            { "InsStatus", new[] { "INS", "Status" } },
+            { "Position", new[] { "Position", "Latitude (deg)", "Longitude (deg)", "Altitude (m)" } },
+            { "Velocity", new[] { "Velocity", "North (m/s)", "East (m/s)", "Down (m/s)" } },
+            { "AttitudeUncertainty", new[] { "Attitude Uncertainty", "deg" } },
+            { "PositionUncertainty", new[] { "Position Uncertainty", "m" } },
+            { "VelocityUncertainty", new[] { "Velocity Uncertainty", "m/s" } },
+            { "GpsCompassBaseline", new[] { "Estimated Baseline", "X (m)", "Y (m)", "Z (m)", "Uncertainty X (m)", "Uncertainty Y (m)", "Uncertainty Z (m)" } }
+        };
+
+        private static readonly string[] GpsLineFields =
+        {
+            "Time of Week (s)", "Week", "Fix", "Satellites", "Latitude (deg)", "Longitude (deg)", "Altitude (m)", "Velocity N (m/s)",
+            "Velocity E (m/s)", "Velocity D (m/s)", "North Accuracy (m)", "East Accuracy (m)", "Vertical Accuracy (m)",
+            "Speed Accuracy (m/s)", "Time Accuracy (s)"
+        };
+
         private readonly string _settingsFolder;
+        private readonly SynchronizationContext _uiContext;
         private readonly Hacks _hacks;
         private readonly List<MultiSensorGraphicsView> _graphicsViews = new List<MultiSensorGraphicsView>();
         private readonly Dictionary<string, Action> _closablePages = new Dictionary<string, Action>();
@@ -92,6 +119,7 @@ namespace TorteDex.SensorExplorer
 
             Workspace = new WorkspaceView { MainTitle = "Sensor Explorer" };
             var uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
+            _uiContext = uiContext;
             LogView = new LogView();
             LogSystem = new LogSystem(LogView);
             DataSystem = new DataSystem();
@@ -101,6 +129,7 @@ namespace TorteDex.SensorExplorer
             ElementRepository = DataSystem.ElementRepository;
             DataImportSystem = new DataImportSystem(ElementRepository, Workspace, LogSystem);
             SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
+            CustomTerminalCommands = new CustomTerminalCommands(Path.Combine(settingsFolder, CustomCommandsFileName));
             DataLogger = new DataLogger(DataSystem, SensorSystem);
             _hacks = new Hacks();
 
@@ -265,6 +294,8 @@ namespace TorteDex.SensorExplorer
 
         public LogSystem LogSystem { get; private set; }
 
+        public CustomTerminalCommands CustomTerminalCommands { get; private set; }
+
         private string LayoutFile
         {
             get { return Path.Combine(_settingsFolder, LayoutFileName); }
@@ -417,6 +448,43 @@ namespace TorteDex.SensorExplorer
                     _graphPages.Remove(graph);
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows the view on a page of its own in the graph area, where pages can be closed (the
+        /// centre area hides its close button); closing the page runs the close action and
+        /// disposes the view.
+        /// </summary>
+        private void ShowToolPage(string title, Control view, Action close)
+        {
+            KryptonPage page = null;
+            page = RegisterPage(title + " " + Guid.NewGuid().ToString("N"), view, () =>
+            {
+                close();
+                ClosePage(page);
+            });
+            page.Text = title;
+            Workspace.DisplayPageInGraphArea(page.UniqueName);
+        }
+
+        /// <summary>
+        /// Opens a page of the sensor's streams of those names; a sensor with none of them gets a
+        /// message instead.
+        /// </summary>
+        private void ShowStatusPage(Sensor sensor, string title, params string[] streamNames)
+        {
+            var dataStreams = sensor.DataStreams.Where(ds => streamNames.Contains(ds.Name)).OrderBy(ds => Array.IndexOf(streamNames, ds.Name)).ToList();
+            if (dataStreams.Count == 0)
+            {
+                KryptonMessageBox.Show(sensor.Name + " gives no " + title + " data.", title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            var view = new SensorStatusView();
+            foreach (var dataStream in dataStreams)
+            {
+                view.AddStream(dataStream, StatusStreams[dataStream.Name][0], StatusStreams[dataStream.Name].Skip(1).ToArray());
+            }
+            ShowToolPage(title + " - " + sensor.Name, view, () => { });
         }
 
         private void ClosePage(KryptonPage page)
@@ -599,18 +667,39 @@ namespace TorteDex.SensorExplorer
 
         public void ShowGpsStatus(Sensor sensor)
         {
+            ShowStatusPage(sensor, "GPS Status", "GpsStatus");
         }
 
+        /// <summary>
+        /// A page of the fields of the sensor's VNGPS lines as they arrive.
+        /// </summary>
         public void ShowGpsStatusRaw(Sensor sensor)
         {
+            var device = (VnDevice)sensor.LowLevelAccess;
+            var view = new SensorStatusView();
+            var fields = view.AddVector("VNGPS", GpsLineFields);
+            EventHandler<VnLineEventArgs> lineReceived = (s, e) =>
+            {
+                IDictionary<string, double[]> values;
+                if (!e.Line.StartsWith("$VNGPS,", StringComparison.Ordinal) || !VnDevice.TryParseAsyncLine(e.Line, out values)) return;
+                var vector = new Vector(e.Line.Substring(7, e.Line.Length - 10).Split(',').Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToArray());
+                _uiContext.Post(_ =>
+                {
+                    if (!view.IsDisposed) fields.Values = vector;
+                }, null);
+            };
+            device.LineReceived += lineReceived;
+            ShowToolPage("GPS Status (Raw) - " + sensor.Name, view, () => device.LineReceived -= lineReceived);
         }
 
         public void ShowInsStatus(Sensor sensor)
         {
+            ShowStatusPage(sensor, "INS Status", "InsStatus", "Position", "Velocity", "AttitudeUncertainty", "PositionUncertainty", "VelocityUncertainty");
         }
 
         public void ShowGpsCompassEstimatedBaseline(Sensor sensor)
         {
+            ShowStatusPage(sensor, "GPS Compass Estimated Baseline", "GpsCompassBaseline");
         }
 
         public void ShowAccuracyGraph(string dataSetName, DataStream[] streams)
@@ -637,12 +726,51 @@ namespace TorteDex.SensorExplorer
             }
         }
 
+        /// <summary>
+        /// A terminal page for the sensor: Send writes the input to the sensor, and every line the
+        /// sensor sends is shown.
+        /// </summary>
         public void DisplayTerminalTool(Sensor sensor)
         {
+            var device = (VnDevice)sensor.LowLevelAccess;
+            var view = new TerminalView(CustomTerminalCommands);
+            EventHandler<VnLineEventArgs> lineReceived = (s, e) => _uiContext.Post(_ =>
+            {
+                if (!view.IsDisposed) view.AppendReceived(e.Line);
+            }, null);
+            view.RequestSend += (s, e) =>
+            {
+                view.AppendSent(e.Item);
+                try
+                {
+                    device.SendRaw(e.Item);
+                }
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+                {
+                    KryptonMessageBox.Show("Nothing was sent to " + sensor.Name + ": " + ex.Message, "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            };
+            device.LineReceived += lineReceived;
+            ShowToolPage("Terminal - " + sensor.Name, view, () => device.LineReceived -= lineReceived);
         }
 
+        /// <summary>
+        /// The terminal of a connected sensor the user picks.
+        /// </summary>
         public void DisplayTerminalTool()
         {
+            if (!SensorSystem.Sensors.Any())
+            {
+                KryptonMessageBox.Show("No sensor is connected.", "Terminal", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            using (var view = new SelectSensorView(SensorSystem.Sensors))
+            {
+                if (view.ShowDialog(Workspace) == DialogResult.OK)
+                {
+                    DisplayTerminalTool(view.SelectedSensor);
+                }
+            }
         }
 
         public void DisplayDualSensorAlignmentTool()
@@ -686,6 +814,10 @@ namespace TorteDex.SensorExplorer
 
         public void DisplayCrcCalculator()
         {
+            using (var view = new CrcCalculatorView())
+            {
+                view.ShowDialog(Workspace);
+            }
         }
 
         /// <summary>

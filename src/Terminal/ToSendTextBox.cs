@@ -206,6 +206,17 @@ namespace TorteDex.SensorExplorer.Views.Terminal
                 return;
             }
 
+            // Mono removes the char before the caret after KeyPress, where Windows has removed it
+            // before; it is removed here instead, so the code below sees the same state.
+            if (e.KeyChar == '\b' && _preservedSelectionLength == 0 && SelectionStart == _preservedSelectionStart && SelectionStart > 0)
+            {
+                _iChangedSelection = true;
+                Select(SelectionStart - 1, 1);
+                SelectedText = "";
+                _iChangedSelection = false;
+                e.Handled = true;
+            }
+
             // The next four cases handle the manual manipulation of the backing text.
             // If this event was caused by the handler set as a delete key handler then most of this code is going to be
             // bypassed and the string should already be removed.

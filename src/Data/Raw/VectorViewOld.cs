@@ -20,12 +20,16 @@ namespace TorteDex.SensorExplorer.Views.Data.Raw
 
         #region Public Members
 
+        private Vector _values;
+
         public string DoubleToStringConversion { get; set; }
 
         public Vector Values
         {
+            get { return _values; }
             set
             {
+                _values = value;
                 // Assumes InitializeView has already created at least Dimensions rows; extra rows
                 // are left unchanged.
                 for (var i = 0; i < value.Dimensions; i++)
