@@ -118,8 +118,7 @@ namespace TorteDex.SensorExplorer
             _settingsFolder = settingsFolder;
 
             Workspace = new WorkspaceView { MainTitle = "Sensor Explorer" };
-            var uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
-            _uiContext = uiContext;
+            _uiContext = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
             LogView = new LogView();
             LogSystem = new LogSystem(LogView);
             DataSystem = new DataSystem();
@@ -128,7 +127,7 @@ namespace TorteDex.SensorExplorer
             PrintSystem = new PrintSystem();
             ElementRepository = DataSystem.ElementRepository;
             DataImportSystem = new DataImportSystem(ElementRepository, Workspace, LogSystem);
-            SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, uiContext);
+            SensorSystem = new SensorSystem(ElementRepository, DataSystem, LogSystem, _uiContext);
             CustomTerminalCommands = new CustomTerminalCommands(Path.Combine(settingsFolder, CustomCommandsFileName));
             DataLogger = new DataLogger(DataSystem, SensorSystem);
             _hacks = new Hacks();
