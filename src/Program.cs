@@ -451,10 +451,10 @@ namespace TorteDex.SensorExplorer
 
         /// <summary>
         /// Shows the view on a page of its own in the graph area, where pages can be closed (the
-        /// centre area hides its close button); closing the page runs the close action and
-        /// disposes the view.
+        /// centre area hides its close button), or where the display action puts it; closing the
+        /// page runs the close action and disposes the view.
         /// </summary>
-        private void ShowToolPage(string title, Control view, Action close)
+        private void ShowToolPage(string title, Control view, Action close, Action<string> display = null)
         {
             KryptonPage page = null;
             page = RegisterPage(title + " " + Guid.NewGuid().ToString("N"), view, () =>
@@ -463,7 +463,7 @@ namespace TorteDex.SensorExplorer
                 ClosePage(page);
             });
             page.Text = title;
-            Workspace.DisplayPageInGraphArea(page.UniqueName);
+            (display ?? Workspace.DisplayPageInGraphArea)(page.UniqueName);
         }
 
         /// <summary>
@@ -786,15 +786,12 @@ namespace TorteDex.SensorExplorer
             var view = new MultiSensorGraphicsView(_hacks) { PageName = name, Projection = _projection, DisplayedObject = _displayedObject };
             var timer = new System.Windows.Forms.Timer { Interval = 30 };
             timer.Tick += (s, e) => view.SetDisplayedAttitudes(sensors().Select(CurrentAttitude).Where(a => a != null).Select(a => new Attitude(a)));
-            var page = RegisterPage(view.UniqueName, view, () =>
+            _graphicsViews.Add(view);
+            ShowToolPage(name, view, () =>
             {
                 timer.Dispose();
                 _graphicsViews.Remove(view);
-                ClosePage((KryptonPage)view.Parent);
-            });
-            page.Text = name;
-            _graphicsViews.Add(view);
-            Workspace.DisplayPageInCenterArea(page.UniqueName);
+            }, Workspace.DisplayPageInCenterArea);
             timer.Start();
         }
 
