@@ -47,6 +47,7 @@ namespace TorteDex.SensorExplorer.Tests
                 Invoke(program.ProjectView, "NodeDataSetsFolderRequestDeleteDataSet", new SingleValueEventArgs<IDataSet>(dataSet));
                 Assert.Empty(dataSetsFolder.Nodes);
                 Assert.Null(program.SimplePlayback.LoadedPlaybackData);
+                Assert.False(ToolStripItem("Start Data Playback").Enabled);
             }
             finally
             {

@@ -53,41 +53,26 @@ namespace TorteDex.SensorExplorer.Tests
         }
 
         [Fact]
-        public void ADataSetRenameInThePropertiesPageAcceptsAValidNameAndRefusesADuplicate()
+        public void ADataSetsLabelAndPropertiesCannotBeEdited()
         {
             var program = TestPrograms.Start();
             try
             {
-                var first = new DataSet("DataSet 1");
-                program.ElementRepository.AddElement(Common.DataSetTypeId, first);
-                program.ElementRepository.AddElement(Common.DataSetTypeId, new DataSet("DataSet 2"));
+                program.ElementRepository.AddElement(Common.DataSetTypeId, new DataSet("DataSet 1"));
                 var tree = TestPrograms.Find<TreeView>(program.ProjectView);
-                tree.SelectedNode = tree.Nodes[2].Nodes.Cast<TreeNode>().Single(n => n.Text == "DataSet 1");
+                tree.SelectedNode = tree.Nodes[2].Nodes[0];
                 var grid = TestPrograms.Find<DataGridView>(TestPrograms.Find<SmartPropertyGrid>(program.Workspace));
 
-                EditValue(grid, "Name", "Renamed");
-                Assert.Equal("Renamed", first.Name);
-
-                var dialogs = TestPrograms.DismissingDialogs(() => EditValue(grid, "Name", "DataSet 2"));
-                Assert.Equal("Renamed", first.Name);
-                Assert.Contains("The provided value is invalid.", dialogs.Single());
+                tree.SelectedNode.BeginEdit();
+                Assert.False(tree.SelectedNode.IsEditing);
+                var rows = grid.Rows.Cast<DataGridViewRow>().Skip(1).ToList();
+                Assert.Equal(new[] { "Name", "Record Count", "Start Time", "Duration" }, rows.Select(r => ((string)r.Cells[0].Value).Trim()));
+                Assert.All(rows, r => Assert.True(r.ReadOnly));
             }
             finally
             {
                 program.Workspace.Close();
             }
-        }
-
-        /// <summary>
-        /// Types a value into the grid row of that name, as the user does.
-        /// </summary>
-        private static void EditValue(DataGridView grid, string rowName, string text)
-        {
-            var row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((string)r.Cells[0].Value).Trim() == rowName);
-            grid.CurrentCell = row.Cells[1];
-            grid.BeginEdit(true);
-            grid.EditingControl.Text = text;
-            grid.EndEdit();
         }
     }
 }

@@ -95,6 +95,7 @@ namespace TorteDex.SensorExplorer.Views.ToolStrips
             switch (e.PropertyName)
             {
                 case "State":
+                case "LoadedPlaybackData":
                     SyncToolbarItems();
                     break;
             }

@@ -136,12 +136,12 @@ namespace VisualHint.SmartPropertyGrid
         }
 
         /// <summary>
-        /// Adds a row that keeps its own value of valueType. The row stays editable whatever the
-        /// attributes say: its owner gets every edit through PropertyChanged and decides what to do.
+        /// Adds a row that keeps its own value of valueType; it is read-only when a
+        /// ReadOnlyAttribute(true) is among the attributes.
         /// </summary>
         public PropertyEnumerator AppendManagedProperty(PropertyEnumerator parent, int id, string label, Type valueType, object value, string comment, params Attribute[] attributes)
         {
-            return AddValueRow(parent, id, label, new PropertyValue(valueType, value), comment, false);
+            return AddValueRow(parent, id, label, new PropertyValue(valueType, value), comment, IsReadOnly(attributes));
         }
 
         /// <summary>
@@ -155,13 +155,18 @@ namespace VisualHint.SmartPropertyGrid
             {
                 throw new ArgumentException("No public property " + propertyName + " on " + target.GetType().Name + ".", "propertyName");
             }
+            return AddValueRow(parent, id, label, new PropertyValue(target, property), comment, IsReadOnly(attributes));
+        }
+
+        static bool IsReadOnly(Attribute[] attributes)
+        {
             bool readOnly = false;
             foreach (Attribute attribute in attributes)
             {
                 ReadOnlyAttribute readOnlyAttribute = attribute as ReadOnlyAttribute;
                 readOnly |= readOnlyAttribute != null && readOnlyAttribute.IsReadOnly;
             }
-            return AddValueRow(parent, id, label, new PropertyValue(target, property), comment, readOnly);
+            return readOnly;
         }
 
         /// <summary>

@@ -45,6 +45,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 			_dataSystem = dataSystem;
 			_program = program;
 			ModelObject.PropertyChanged += DataSetPropertyChanged;
+			AllowModifyingText = false;
 			CreateTopLevelFolders();
 			foreach (var ds in ModelObject.DataStreams)
 				DataStreamAdded(ds);
