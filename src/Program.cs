@@ -451,10 +451,10 @@ namespace TorteDex.SensorExplorer
 
         /// <summary>
         /// Shows the view on a page of its own in the graph area, where pages can be closed (the
-        /// centre area hides its close button), or where the display action puts it; closing the
-        /// page runs the close action and disposes the view.
+        /// centre area hides its close button); closing the page runs the close action and
+        /// disposes the view.
         /// </summary>
-        private void ShowToolPage(string title, Control view, Action close, Action<string> display = null)
+        private void ShowToolPage(string title, Control view, Action close)
         {
             KryptonPage page = null;
             page = RegisterPage(title + " " + Guid.NewGuid().ToString("N"), view, () =>
@@ -463,7 +463,7 @@ namespace TorteDex.SensorExplorer
                 ClosePage(page);
             });
             page.Text = title;
-            (display ?? Workspace.DisplayPageInGraphArea)(page.UniqueName);
+            Workspace.DisplayPageInGraphArea(page.UniqueName);
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace TorteDex.SensorExplorer
             var dataStreams = sensor.DataStreams.Where(ds => streamNames.Contains(ds.Name)).OrderBy(ds => Array.IndexOf(streamNames, ds.Name)).ToList();
             if (dataStreams.Count == 0)
             {
-                KryptonMessageBox.Show(sensor.Name + " gives no " + title + " data.", title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                ShowNoDataMessage(sensor, title);
                 return;
             }
             var view = new SensorStatusView();
@@ -484,6 +484,11 @@ namespace TorteDex.SensorExplorer
                 view.AddStream(dataStream, StatusStreams[dataStream.Name][0], StatusStreams[dataStream.Name].Skip(1).ToArray());
             }
             ShowToolPage(title + " - " + sensor.Name, view, () => { });
+        }
+
+        private static void ShowNoDataMessage(Sensor sensor, string title)
+        {
+            KryptonMessageBox.Show(sensor.Name + " gives no " + title + " data.", title, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void ClosePage(KryptonPage page)
@@ -670,10 +675,16 @@ namespace TorteDex.SensorExplorer
         }
 
         /// <summary>
-        /// A page of the fields of the sensor's VNGPS lines as they arrive.
+        /// A page of the fields of the sensor's VNGPS lines as they arrive; a sensor that gives
+        /// no GPS status gets a message instead.
         /// </summary>
         public void ShowGpsStatusRaw(Sensor sensor)
         {
+            if (sensor.DataStreams.All(ds => ds.Name != "GpsStatus"))
+            {
+                ShowNoDataMessage(sensor, "GPS Status (Raw)");
+                return;
+            }
             var device = (VnDevice)sensor.LowLevelAccess;
             var view = new SensorStatusView();
             var fields = view.AddVector("VNGPS", GpsLineFields);
@@ -778,7 +789,7 @@ namespace TorteDex.SensorExplorer
         }
 
         /// <summary>
-        /// A 3D page in the centre area that follows the attitude of the sensors, live or played
+        /// A 3D page in the graph area that follows the attitude of the sensors, live or played
         /// back, until it closes.
         /// </summary>
         private void Show3DView(string name, Func<IEnumerable<Sensor>> sensors)
@@ -791,7 +802,7 @@ namespace TorteDex.SensorExplorer
             {
                 timer.Dispose();
                 _graphicsViews.Remove(view);
-            }, Workspace.DisplayPageInCenterArea);
+            });
             timer.Start();
         }
 

@@ -59,6 +59,29 @@ namespace TorteDex.SensorExplorer.Tests
         }
 
         [Fact]
+        public void PrintingAnIndividualGraphsGraphDrawsEachPlotInItsOwnShare()
+        {
+            _program.ShowAccelerationGraph(_sensor);
+            var graph = _program.GraphingSystem.Graphs.Single();
+            graph.LayoutMode = Graph.GraphLayoutMode.Individual;
+            var view = GraphView(graph);
+            TestPrograms.WaitFor(() => graph.Plots.All(p => Plotted(view, p).Length > 1));
+
+            using (var bitmap = new System.Drawing.Bitmap(900, 300))
+            {
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    view.Draw(graphics, new System.Drawing.Rectangle(0, 0, 900, 300));
+                }
+                for (var i = 0; i < 3; i++)
+                {
+                    var color = graph.Plots[i].Color.ToArgb();
+                    Assert.Contains(Enumerable.Range(300 * i, 300), x => Enumerable.Range(0, 300).Any(y => bitmap.GetPixel(x, y).ToArgb() == color));
+                }
+            }
+        }
+
+        [Fact]
         public void ADroppedYawAddsOnePlotThatFollowsTheYaw()
         {
             Invoke(_program.ProjectView, "NodeRequestAddGraph", null, EventArgs.Empty);

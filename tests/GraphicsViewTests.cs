@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using ComponentFactory.Krypton.Docking;
+using ComponentFactory.Krypton.Navigator;
 using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model.Graphics;
 using TorteDex.SensorExplorer.Views;
+using TorteDex.SensorExplorer.Views.Workspace;
 using Xunit;
 
 namespace TorteDex.SensorExplorer.Tests
@@ -30,6 +33,13 @@ namespace TorteDex.SensorExplorer.Tests
                 orthographic.PerformClick();
                 Assert.Equal(ProjectionType.Orthographic, view.Projection);
                 Assert.True(orthographic.Checked);
+
+                var page = (KryptonPage)view.Parent;
+                Assert.NotEqual(ButtonDisplay.Hide, ((KryptonNavigator)page.Parent).Button.CloseButtonDisplay);
+                typeof(WorkspaceView).GetMethod("KDockManagerPageCloseRequest", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(program.Workspace, new object[] { null, new CloseRequestEventArgs(page.UniqueName) });
+                Assert.True(view.IsDisposed);
+                Assert.DoesNotContain(program.Workspace._kDockManager.Cells, c => c.Pages.Contains(page));
             }
             finally
             {

@@ -194,6 +194,24 @@ namespace TorteDex.SensorExplorer.Tests
             }
         }
 
+        [Fact]
+        public void GpsStatusRawOfASensorWithoutGpsGivesAMessageAndNoPage()
+        {
+            var program = TestPrograms.Start();
+            try
+            {
+                var sensor = TestPrograms.Connect(program, "Simulated VN-100");
+                TestPrograms.WaitFor(() => sensor.DataStreams.Any(ds => ds.Name == "YawPitchRoll"));
+                var dialogs = TestPrograms.DismissingDialogs(() => program.ShowGpsStatusRaw(sensor));
+                Assert.Contains("gives no GPS Status (Raw) data.", dialogs.Single());
+                Assert.Empty(TestPrograms.All<VectorViewOld>(program.Workspace));
+            }
+            finally
+            {
+                program.Workspace.Close();
+            }
+        }
+
         private static void Invoke(object target, string method, params object[] arguments)
         {
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);

@@ -97,8 +97,8 @@ namespace TorteDex.SensorExplorer.Views.Graphing
         /// <summary>
         /// Temporarily switches the model to black on white and shows the graph name as a caption
         /// so the shared graph renders for printing or export, then restores the colours. Each
-        /// colour change raises PropertyChanged, so the NI controls are re-synced both ways. It
-        /// relies on a shared graph existing, which is not the case in individual mode.
+        /// colour change raises PropertyChanged, so the NI controls are re-synced both ways. In
+        /// individual mode each graph is drawn so, side by side in an equal share of the bounds.
         /// </summary>
         public void Draw(Graphics graphics, Rectangle bounds)
         {
@@ -108,16 +108,24 @@ namespace TorteDex.SensorExplorer.Views.Graphing
             TheGraph.BackgroundColor = Color.White;
             TheGraph.BorderColor = Color.Black;
             TheGraph.TextColor = Color.Black;
-            _scatterGraph.CaptionVisible = true;
-            _scatterGraph.CaptionPosition = CaptionPosition.Left;
-            _scatterGraph.Caption = TheGraph.Name;
-            _scatterGraph.CaptionBackColor = Color.White;
-            _scatterGraph.Draw(new ComponentDrawArgs(graphics, bounds));
+            var graphs = _scatterGraph != null ? new List<ScatterGraph> { _scatterGraph } : _scatterGraphsForIndividualLayout;
+            for (var i = 0; i < graphs.Count; i++)
+            {
+                var width = bounds.Width / graphs.Count;
+                graphs[i].CaptionVisible = true;
+                graphs[i].CaptionPosition = CaptionPosition.Left;
+                graphs[i].Caption = TheGraph.Name;
+                graphs[i].CaptionBackColor = Color.White;
+                graphs[i].Draw(new ComponentDrawArgs(graphics, new Rectangle(bounds.X + width * i, bounds.Y, width, bounds.Height)));
+            }
             TheGraph.BackgroundColor = prevBackgroundColor;
             TheGraph.BorderColor = prevBorderColor;
             TheGraph.TextColor = prevTextColor;
             // The caption is always left hidden afterwards, whatever its state was before Draw.
-            _scatterGraph.CaptionVisible = false;
+            foreach (var graph in graphs)
+            {
+                graph.CaptionVisible = false;
+            }
         }
 
 
