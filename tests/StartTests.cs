@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ComponentFactory.Krypton.Docking;
 using ComponentFactory.Krypton.Navigator;
 using Xunit;
 
@@ -36,20 +37,33 @@ namespace TorteDex.SensorExplorer.Tests
             var folder = TestPrograms.NewSettingsFolder();
             var first = TestPrograms.Start(folder, p => p.Workspace.RegisterPage(new KryptonPage("Test") { UniqueName = "TestPage" }));
             first.Workspace.DisplayPageInItemListArea("TestPage");
+            // The default organization gives the graph area, hidden while no graph shows, 40% of the width.
+            var graphAreaWidth = (int)(first.Workspace.ClientSize.Width * 0.40);
             first.Workspace.Close();
             Assert.True(File.Exists(Path.Combine(folder, "Layout.xml")));
 
             var page = new KryptonPage("Test") { UniqueName = "TestPage" };
-            var second = TestPrograms.Start(folder, p => p.Workspace.RegisterPage(page));
+            var second = TestPrograms.Start(folder, p =>
+            {
+                p.Workspace.RegisterPage(page);
+                p.Workspace.RegisterPage(new KryptonPage("Graph") { UniqueName = "GraphPage" });
+            });
             try
             {
                 var cell = second.Workspace._kDockManager.Cells.Single(c => c.UniqueName == "ItemListingCell");
                 Assert.Contains(page, cell.Pages.Cast<KryptonPage>());
+                second.Workspace.DisplayPageInGraphArea("GraphPage");
+                Assert.Equal(graphAreaWidth, GraphArea(second).Width);
             }
             finally
             {
                 second.Workspace.Close();
             }
+        }
+
+        private static Control GraphArea(SensorExplorerProgram program)
+        {
+            return ((KryptonDockingDockspace)program.Workspace._kDockManager[1]["Right"]["Docked"][0]).DockspaceControl;
         }
     }
 }

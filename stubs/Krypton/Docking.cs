@@ -97,6 +97,12 @@ namespace ComponentFactory.Krypton.Docking
             base.SetBoundsCore(x, y, width, height, specified);
         }
 
+        /// <summary>The size given last, which a hidden space keeps for when it is shown.</summary>
+        internal Size RequestedSize
+        {
+            get { return _requestedSize; }
+        }
+
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
@@ -251,7 +257,7 @@ namespace ComponentFactory.Krypton.Docking
         /// <summary>The size across the edge: the width of a left or right dockspace, else the height.</summary>
         internal int Extent
         {
-            get { return IsVertical ? DockspaceControl.Width : DockspaceControl.Height; }
+            get { return IsVertical ? DockspaceControl.RequestedSize.Width : DockspaceControl.RequestedSize.Height; }
             set
             {
                 if (IsVertical)
