@@ -81,8 +81,6 @@ namespace SensorSimulation
         private bool _asyncOn = true;
         private double _nextSample = -1;
         private bool _closed;
-        private int _readTimeout = Timeout.Infinite;
-        private int _writeTimeout = Timeout.Infinite;
 
         /// <summary>
         /// Creates and starts a sensor.
@@ -91,11 +89,6 @@ namespace SensorSimulation
         /// <param name="serialNumber">The serial number register's value.</param>
         public SimulatedSensor(string model, string serialNumber)
         {
-            if (model != "VN-100" && model != "VN-200" && model != "VN-300")
-            {
-                throw new ArgumentException("Unknown sensor model: " + model, "model");
-            }
-
             _model = model;
             _supportedMessages = model == "VN-100" ? 15 : model == "VN-200" ? 63 : 127;
             _motion = new MotionModel(model != "VN-100", (serialNumber ?? "").GetHashCode());
@@ -122,7 +115,6 @@ namespace SensorSimulation
         public override bool CanRead { get { return true; } }
         public override bool CanWrite { get { return true; } }
         public override bool CanSeek { get { return false; } }
-        public override bool CanTimeout { get { return true; } }
         public override long Length { get { throw new NotSupportedException(); } }
 
         public override long Position
@@ -132,29 +124,10 @@ namespace SensorSimulation
         }
 
         /// <summary>
-        /// Milliseconds a Read waits for output before it throws TimeoutException; Timeout.Infinite (default) waits for ever.
-        /// </summary>
-        public override int ReadTimeout
-        {
-            get { return _readTimeout; }
-            set { _readTimeout = value; }
-        }
-
-        /// <summary>
-        /// Kept for serial port compatibility; writes never block.
-        /// </summary>
-        public override int WriteTimeout
-        {
-            get { return _writeTimeout; }
-            set { _writeTimeout = value; }
-        }
-
-        /// <summary>
         /// Waits until output is available and returns it; returns 0 once the sensor is closed.
         /// </summary>
         public override int Read(byte[] buffer, int offset, int count)
         {
-            Stopwatch waited = Stopwatch.StartNew();
             lock (_sync)
             {
                 while (_output.Count == 0)
@@ -164,19 +137,7 @@ namespace SensorSimulation
                         return 0;
                     }
 
-                    if (_readTimeout == Timeout.Infinite)
-                    {
-                        Monitor.Wait(_sync);
-                    }
-                    else
-                    {
-                        int left = _readTimeout - (int)waited.ElapsedMilliseconds;
-                        if (left <= 0)
-                        {
-                            throw new TimeoutException("The operation has timed out.");
-                        }
-                        Monitor.Wait(_sync, left);
-                    }
+                    Monitor.Wait(_sync);
                 }
 
                 int n = Math.Min(count, _output.Count);
