@@ -21,11 +21,6 @@ namespace TorteDex.SensorExplorer.Views.Logging
             Controls.Add(_list);
         }
 
-        public ListView.ListViewItemCollection Entries
-        {
-            get { return _list.Items; }
-        }
-
         public void AppendLogDisplay(DateTime logTime, LogLevel logLevel, string associatedSystemName, string logMessage)
         {
             var item = _list.Items.Add(logTime.ToString("yyyy-MM-dd HH:mm:ss.fff"));

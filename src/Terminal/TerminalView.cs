@@ -15,13 +15,10 @@ namespace TorteDex.SensorExplorer.Views.Terminal
     /// box holds the text to send, Insert offers the command menus and Send asks to send the input.
     /// </summary>
     /// <remarks>
-    /// A sensor sends many lines a second, so received lines are written to the box a few times a second,
-    /// and the box keeps only the newest lines.
+    /// A sensor sends many lines a second, so received lines are written to the box a few times a second.
     /// </remarks>
     public class TerminalView : UserControl
     {
-        private const int MaxOutputLength = 200000;
-
         private readonly CommonContextMenu _insertMenu;
         private readonly StringBuilder _received = new StringBuilder();
         private readonly Timer _writeTimer = new Timer { Interval = 200 };
@@ -88,12 +85,6 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             _output.SelectionLength = 0;
             _output.SelectionColor = color;
             _output.AppendText(text);
-            if (_output.TextLength > MaxOutputLength)
-            {
-                _output.Select(0, _output.Text.IndexOf('\n', MaxOutputLength / 2) + 1);
-                _output.SelectedText = string.Empty;
-                _output.Select(_output.TextLength, 0);
-            }
             _output.Invalidate();
         }
 

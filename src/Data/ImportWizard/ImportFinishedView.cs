@@ -54,7 +54,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
             this._lblImportFileLocation.Name = "_lblImportFileLocation";
             this._lblImportFileLocation.Size = new Size(107, 20);
             this._lblImportFileLocation.TabIndex = 1;
-            this._lblImportFileLocation.Values.Text = "C:\\filetoimport.txt";
+            this._lblImportFileLocation.Values.Text = "";
             // 
             // kryptonLabel2
             // 

@@ -17,27 +17,19 @@ namespace TorteDex.SensorExplorer.Views.Projects.ContextMenus
         public event EventHandler RequestImportDataLog;
     }
 
+    /// <summary>
+    /// The menu of a data streams folder: it offers no commands (no derived data stream is made).
+    /// </summary>
     internal class UserDataStreamsFolderContextMenu : KryptonContextMenu
     {
-        public UserDataStreamsFolderContextMenu()
-        {
-            var newDerived = new KryptonContextMenuItem("New Derived Data Stream...");
-            newDerived.Click += (s, e) => { if (RequestNewDerivedDataStream != null) RequestNewDerivedDataStream(this, EventArgs.Empty); };
-            Items.Add(new KryptonContextMenuItems(new[] { newDerived }));
-        }
-
         public event EventHandler RequestNewDerivedDataStream;
     }
 
+    /// <summary>
+    /// The menu of the Views folder, which is never added to the tree: it offers no commands.
+    /// </summary>
     internal class ViewsFolderContextMenu : KryptonContextMenu
     {
-        public ViewsFolderContextMenu()
-        {
-            var newMap = new KryptonContextMenuItem("New Map...");
-            newMap.Click += (s, e) => { if (RequestNewMap != null) RequestNewMap(this, EventArgs.Empty); };
-            Items.Add(new KryptonContextMenuItems(new[] { newMap }));
-        }
-
         public event EventHandler RequestNewMap;
     }
 
@@ -48,9 +40,6 @@ namespace TorteDex.SensorExplorer.Views.Projects.ContextMenus
     {
         public DataStreamContextMenu(DataStream dataStream)
         {
-            DataStream = dataStream;
         }
-
-        public DataStream DataStream { get; private set; }
     }
 }

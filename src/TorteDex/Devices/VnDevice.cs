@@ -14,7 +14,7 @@ namespace TorteDex.Devices
     /// </summary>
     /// <remarks>
     /// Lines are "$&lt;body&gt;*&lt;hh&gt;\r\n", hh = XOR of the body's bytes (<see cref="ComputeChecksum"/>). A reader
-    /// thread checks every line (bad ones are counted in <see cref="BadLineCount"/> and dropped), hands answers
+    /// thread checks every line (bad ones are dropped), hands answers
     /// to the waiting <see cref="SendCommand"/> and raises <see cref="AsyncDataReceived"/> for async output.
     ///
     /// Async output: the sensor's register 6 (async data output type) is a bit mask of the messages sent at
@@ -65,18 +65,12 @@ namespace TorteDex.Devices
         private PendingCommand _pending;
         private bool _readerEnded;
         private volatile bool _closed;
-        private int _badLineCount;
 
         /// <summary>
         /// Starts reading from the stream at once.
         /// </summary>
         public VnDevice(Stream stream, string portName)
         {
-            if (stream == null)
-            {
-                throw new ArgumentNullException("stream");
-            }
-
             _stream = stream;
             PortName = portName;
             DeviceType = VnDeviceType.Unknown;
@@ -117,14 +111,6 @@ namespace TorteDex.Devices
         public bool IsVn300
         {
             get { return DeviceType == VnDeviceType.Vn300; }
-        }
-
-        /// <summary>
-        /// The number of received lines dropped because of a bad checksum or form.
-        /// </summary>
-        public int BadLineCount
-        {
-            get { return _badLineCount; }
         }
 
         /// <summary>
@@ -172,11 +158,6 @@ namespace TorteDex.Devices
         /// <exception cref="VnDeviceException">The sensor answered $VNERR.</exception>
         public string SendCommand(string command, int timeoutMs = 1000)
         {
-            if (Thread.CurrentThread == _reader)
-            {
-                throw new InvalidOperationException("SendCommand cannot wait on the reader thread.");
-            }
-
             var pending = new PendingCommand(command);
             lock (_commandLock)
             {
@@ -457,7 +438,6 @@ namespace TorteDex.Devices
             string body = CheckedBody(line);
             if (body == null)
             {
-                Interlocked.Increment(ref _badLineCount);
                 return;
             }
 

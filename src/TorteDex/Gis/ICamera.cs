@@ -30,16 +30,10 @@ namespace TorteDex.Gis
         public StaticCamera(string name, YawPitchRoll attitude, Location location)
         {
             Name = name;
-            Attitude = attitude;
-            Location = location;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string Name { get; set; }
-
-        public YawPitchRoll Attitude { get; private set; }
-
-        public Location Location { get; private set; }
     }
 }

@@ -33,16 +33,6 @@ namespace TorteDex.Maths.LinearAlgebra
         public Vector2(double x, double y) : base(x, y)
         {
         }
-
-        public double X
-        {
-            get { return Components[0]; }
-        }
-
-        public double Y
-        {
-            get { return Components[1]; }
-        }
     }
 
     public class Vector3 : Vector
