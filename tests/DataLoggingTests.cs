@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
@@ -33,7 +32,7 @@ namespace TorteDex.SensorExplorer.Tests
                 Assert.True(dataSet.StartTime > DateTime.Now.AddSeconds(-5));
                 Assert.StartsWith("DataSet 1 (", dataSetsFolder.Nodes.Cast<TreeNode>().Single().Text);
 
-                Invoke(program.ProjectView, "NodeDataSetsFolderRequestPlaybackDataSet", new SingleValueEventArgs<IDataSet>(dataSet));
+                TestPrograms.Invoke(program.ProjectView, "NodeDataSetsFolderRequestPlaybackDataSet", null, new SingleValueEventArgs<IDataSet>(dataSet));
                 Assert.Same(dataSet, program.SimplePlayback.LoadedPlaybackData);
                 Assert.Equal(DataMode.Playback, program.DataSystem.DataMode);
                 var magnetic = dataSet.DataStreams.Single(ds => ds.Name == "Magnetic");
@@ -44,7 +43,7 @@ namespace TorteDex.SensorExplorer.Tests
                 TestPrograms.WaitFor(() => program.SimplePlayback.State == PlaybackState.Stop);
                 Assert.Equal(magnetic.Values, played);
 
-                Invoke(program.ProjectView, "NodeDataSetsFolderRequestDeleteDataSet", new SingleValueEventArgs<IDataSet>(dataSet));
+                TestPrograms.Invoke(program.ProjectView, "NodeDataSetsFolderRequestDeleteDataSet", null, new SingleValueEventArgs<IDataSet>(dataSet));
                 Assert.Empty(dataSetsFolder.Nodes);
                 Assert.Null(program.SimplePlayback.LoadedPlaybackData);
                 Assert.False(ToolStripItem("Start Data Playback").Enabled);
@@ -60,9 +59,5 @@ namespace TorteDex.SensorExplorer.Tests
             }
         }
 
-        private static void Invoke(object target, string method, object arguments)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new[] { null, arguments });
-        }
     }
 }

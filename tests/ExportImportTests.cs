@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using ComponentFactory.Krypton.Toolkit;
@@ -14,7 +13,6 @@ using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Views.Data.Export;
 using TorteDex.SensorExplorer.Views.Data.ImportWizard;
-using TorteDex.SensorExplorer.Views.Projects;
 using TorteDex.Windows.Controls;
 using Xunit;
 
@@ -38,7 +36,7 @@ namespace TorteDex.SensorExplorer.Tests
                     Button(wizard, "Export").PerformClick();
                 });
 
-                Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
+                TestPrograms.Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
                 {
                     Button(wizard, "Next >>").PerformClick();
                     Button(wizard, "Finish").PerformClick();
@@ -70,7 +68,7 @@ namespace TorteDex.SensorExplorer.Tests
                 var file = Path.Combine(NewFolder(), "capture.txt");
                 File.WriteAllLines(file, lines);
 
-                Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
+                TestPrograms.Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
                 {
                     TestPrograms.All<KryptonRadioButton>(wizard).Single(r => r.Text == "Asynchronous Capture File").Checked = true;
                     Button(wizard, "Next >>").PerformClick();
@@ -138,7 +136,7 @@ namespace TorteDex.SensorExplorer.Tests
                 var messages = new List<string>();
                 foreach (var type in new[] { "Sensor Explorer Data Log File", "Asynchronous Capture File" })
                 {
-                    Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
+                    TestPrograms.Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
                     {
                         TestPrograms.All<KryptonRadioButton>(wizard).Single(r => r.Text == type).Checked = true;
                         if (wizard.SelectedImportFileType == ImportFileType.AsynchronousCapture) Button(wizard, "Next >>").PerformClick();
@@ -194,32 +192,7 @@ namespace TorteDex.SensorExplorer.Tests
         /// </summary>
         private static void Export(SensorExplorerProgram program, IDataSet dataSet, Action<DataExportWizardForm> step)
         {
-            var requestExport = typeof(ProjectView).GetMethod("NodeDataSetsFolderRequestExportDataSet", BindingFlags.NonPublic | BindingFlags.Instance);
-            Driving(() => requestExport.Invoke(program.ProjectView, new object[] { null, new SingleValueEventArgs<IDataSet>(dataSet) }), step);
-        }
-
-        /// <summary>
-        /// Runs the action; once the window of type T that it opens shows, the step runs on it.
-        /// </summary>
-        private static void Driving<T>(Action action, Action<T> step) where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form == null) return;
-                timer.Stop();
-                form.BeginInvoke(step, form);
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
+            TestPrograms.Driving(() => TestPrograms.Invoke(program.ProjectView, "NodeDataSetsFolderRequestExportDataSet", null, new SingleValueEventArgs<IDataSet>(dataSet)), step);
         }
 
         private static KryptonButton Button(Form form, string text)

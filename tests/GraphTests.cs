@@ -43,7 +43,7 @@ namespace TorteDex.SensorExplorer.Tests
             TestPrograms.WaitFor(() => graph.Plots.All(p => Plotted(view, p).Length > 0));
             Assert.InRange(Magnitude(view, graph), 9.0, 10.6);
 
-            Invoke(view, "UnitsGOnClick", null, EventArgs.Empty);
+            TestPrograms.Invoke(view, "UnitsGOnClick", null, EventArgs.Empty);
             TestPrograms.WaitFor(() => graph.Plots.All(p => Plotted(view, p).Length > 0));
             Assert.InRange(Magnitude(view, graph), 9.0 / 9.80665, 10.6 / 9.80665);
         }
@@ -84,13 +84,13 @@ namespace TorteDex.SensorExplorer.Tests
         [Fact]
         public void ADroppedYawAddsOnePlotThatFollowsTheYaw()
         {
-            Invoke(_program.ProjectView, "NodeRequestAddGraph", null, EventArgs.Empty);
+            TestPrograms.Invoke(_program.ProjectView, "NodeRequestAddGraph", null, EventArgs.Empty);
             var graph = _program.GraphingSystem.Graphs.Single();
             var view = GraphView(graph);
             var attitude = _sensor.DataStreams.Single(ds => ds.Name == "YawPitchRoll");
 
             var drop = new DataObject(new DataStreamProperty(attitude, "Yaw"));
-            Invoke(view, "ScatterGraphDragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+            TestPrograms.Invoke(view, "ScatterGraphDragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
 
             Assert.Equal("Yaw", graph.Plots.Single().Name);
             double? yaw = null;
@@ -109,11 +109,11 @@ namespace TorteDex.SensorExplorer.Tests
             var attitudePage = (KryptonPage)GraphView(attitudeGraph).Parent;
             var magneticPage = (KryptonPage)GraphView(magneticGraph).Parent;
 
-            Invoke(_program.ProjectView, "NodeRequestRemoveGraph", null, new SingleValueEventArgs<Graph>(attitudeGraph));
+            TestPrograms.Invoke(_program.ProjectView, "NodeRequestRemoveGraph", null, new SingleValueEventArgs<Graph>(attitudeGraph));
             Assert.DoesNotContain(attitudeGraph, _program.GraphingSystem.Graphs);
             Assert.DoesNotContain(_program.Workspace._kDockManager.Cells, c => c.Pages.Contains(attitudePage));
 
-            Invoke(_program.Workspace, "KDockManagerPageCloseRequest", null, new CloseRequestEventArgs(magneticPage.UniqueName));
+            TestPrograms.Invoke(_program.Workspace, "KDockManagerPageCloseRequest", null, new CloseRequestEventArgs(magneticPage.UniqueName));
             Assert.Empty(_program.GraphingSystem.Graphs);
             Assert.DoesNotContain(_program.Workspace._kDockManager.Cells, c => c.Pages.Contains(magneticPage));
         }
@@ -138,11 +138,6 @@ namespace TorteDex.SensorExplorer.Tests
         private NiSimpleGraphView GraphView(Graph graph)
         {
             return TestPrograms.All<NiSimpleGraphView>(_program.Workspace).Single(v => v.TheGraph == graph);
-        }
-
-        private static void Invoke(object target, string method, params object[] arguments)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);
         }
 
         private static double Magnitude(NiSimpleGraphView view, Graph graph)

@@ -6,7 +6,6 @@ using ComponentFactory.Krypton.Navigator;
 using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model.Graphics;
 using TorteDex.SensorExplorer.Views;
-using TorteDex.SensorExplorer.Views.Workspace;
 using Xunit;
 
 namespace TorteDex.SensorExplorer.Tests
@@ -36,8 +35,7 @@ namespace TorteDex.SensorExplorer.Tests
 
                 var page = (KryptonPage)view.Parent;
                 Assert.NotEqual(ButtonDisplay.Hide, ((KryptonNavigator)page.Parent).Button.CloseButtonDisplay);
-                typeof(WorkspaceView).GetMethod("KDockManagerPageCloseRequest", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(program.Workspace, new object[] { null, new CloseRequestEventArgs(page.UniqueName) });
+                TestPrograms.Invoke(program.Workspace, "KDockManagerPageCloseRequest", null, new CloseRequestEventArgs(page.UniqueName));
                 Assert.True(view.IsDisposed);
                 Assert.DoesNotContain(program.Workspace._kDockManager.Cells, c => c.Pages.Contains(page));
             }

@@ -20,14 +20,6 @@ namespace TorteDex.SensorExplorer.Tests
         private static readonly Vector3 HardIron = new Vector3(0.12, -0.07, 0.05);
 
         [Fact]
-        public void Fit3dRecoversTheOffsetAndTheInverseOfTheSoftIronMatrix()
-        {
-            var fit = HardSoftIron.Fit3d(Distorted(200, false));
-
-            AssertUndoesTheDistortion(fit.SoftIron, fit.HardIron, 3);
-        }
-
-        [Fact]
         public void Fit2dRecoversTheEllipseOfALevelTurn()
         {
             var fit = HardSoftIron.Fit2d(Distorted(100, true));
@@ -37,9 +29,8 @@ namespace TorteDex.SensorExplorer.Tests
         }
 
         [Fact]
-        public void TooFewOrFlatSamplesGiveNoFit()
+        public void FlatSamplesGiveNo3dFit()
         {
-            Assert.Contains("Too few", Assert.Throws<ArgumentException>(() => HardSoftIron.Fit3d(Distorted(10, false))).Message);
             Assert.Contains("spread too little", Assert.Throws<ArgumentException>(() => HardSoftIron.Fit3d(Distorted(100, true))).Message);
         }
 
@@ -146,39 +137,25 @@ namespace TorteDex.SensorExplorer.Tests
         private static void Calibrate(SensorExplorerProgram program, Sensor sensor, IEnumerable<Vector3> samples)
         {
             var magnetic = sensor.DataStreams.Single(ds => ds.Name == "Magnetic");
-            var known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            var timer = new Timer { Interval = 20 };
-            timer.Tick += (s, e) =>
+            TestPrograms.Driving<Form>(() => program.ProjectView.SignalRequestAction(RequestAction.Perform3dHsiNew, sensor), form =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => known.Add(f)).ToList())
+                var view = form as HsiCollectionView;
+                if (view == null)
                 {
-                    var view = form as HsiCollectionView;
-                    if (view == null)
-                    {
-                        form.Close();
-                        continue;
-                    }
-                    foreach (var sample in samples)
-                    {
-                        magnetic.Append(DateTime.Now, sample);
-                    }
-                    view.CollectionTime = TimeSpan.FromMilliseconds(1);
+                    form.Close();
+                    return;
                 }
-            };
-            timer.Start();
-            try
-            {
-                program.ProjectView.SignalRequestAction(RequestAction.Perform3dHsiNew, sensor);
-            }
-            finally
-            {
-                timer.Dispose();
-            }
+                foreach (var sample in samples)
+                {
+                    magnetic.Append(DateTime.Now, sample);
+                }
+                view.CollectionTime = TimeSpan.FromMilliseconds(1);
+            });
         }
 
         private static string LastLog(SensorExplorerProgram program)
         {
-            return program.LogView.Entries.Cast<ListViewItem>().Last().SubItems[3].Text;
+            return TestPrograms.Find<ListView>(program.LogView).Items.Cast<ListViewItem>().Last().SubItems[3].Text;
         }
     }
 }

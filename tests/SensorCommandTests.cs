@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using TorteDex.Devices;
 using TorteDex.Maths.Kinematics;
@@ -26,14 +25,13 @@ namespace TorteDex.SensorExplorer.Tests
 
                 // The sensor menu's Commands item raises this with the command's handler.
                 var tare = program.SensorSystem.GetCommonCommandsForDevice(sensor)["Tare"];
-                typeof(Views.Projects.ProjectView).GetMethod("NodeRequestPerformSensorCommand", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(program.ProjectView, new object[] { null, new DoubleValueEventArgs<Sensor, object>(sensor, tare) });
+                TestPrograms.Invoke(program.ProjectView, "NodeRequestPerformSensorCommand", null, new DoubleValueEventArgs<Sensor, object>(sensor, tare));
                 received.Clear();
                 TestPrograms.WaitFor(() => received.Count >= 5);
 
                 // The sensor keeps turning: the first values after the tare read about zero.
                 Assert.Contains(received, ypr => Math.Abs(ypr.Yaw) < 3 && Math.Abs(ypr.Pitch) < 3 && Math.Abs(ypr.Roll) < 3);
-                Assert.Contains("Tare sent to", program.LogView.Entries.Cast<ListViewItem>().Last().SubItems[3].Text);
+                Assert.Contains("Tare sent to", TestPrograms.Find<ListView>(program.LogView).Items.Cast<ListViewItem>().Last().SubItems[3].Text);
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using TorteDex.Devices;
 using TorteDex.Maths.Kinematics;
 using TorteDex.SensorExplorer.Model;
@@ -26,7 +27,7 @@ namespace TorteDex.SensorExplorer.Tests
                 var values = 0;
                 attitude.TimedDataAppended += (s, e) => values += e.YValues.Length;
                 TestPrograms.WaitFor(() => values >= 3);
-                Assert.Contains("Connected to VN-100 0100000101", program.LogView.Entries[0].SubItems[3].Text);
+                Assert.Contains("Connected to VN-100 0100000101", TestPrograms.Find<ListView>(program.LogView).Items[0].SubItems[3].Text);
 
                 program.ElementRepository.PrimarySelectedElement = sensor;
                 Assert.True(program.Menu.CanDisconnectFromSelectedSensor);

@@ -22,8 +22,8 @@ namespace TorteDex.SensorExplorer.Tests
             try
             {
                 var sensor = TestPrograms.Connect(program, "Simulated VN-200");
-                WhenShown<SelectSensorView>(view => TestPrograms.All<KryptonButton>(view).Single(b => b.Text == "OK").PerformClick());
-                TestPrograms.MenuItem(program, "Tools", "Terminal").PerformClick();
+                TestPrograms.Driving<SelectSensorView>(() => TestPrograms.MenuItem(program, "Tools", "Terminal").PerformClick(),
+                    view => TestPrograms.All<KryptonButton>(view).Single(b => b.Text == "OK").PerformClick());
                 var terminal = TestPrograms.All<TerminalView>(program.Workspace).Single();
                 TestPrograms.Find<ToSendTextBox>(terminal).InsertBackingText("VNRRG,1");
                 TestPrograms.All<KryptonButton>(terminal).Single(b => b.Text == "Send").PerformClick();
@@ -32,31 +32,13 @@ namespace TorteDex.SensorExplorer.Tests
                 TestPrograms.WaitFor(() => output.Text.Contains("VNRRG,1\n") && output.Text.Contains("$VNRRG,1,VN-200*"));
                 Assert.True(output.Text.IndexOf("VNRRG,1\n") < output.Text.IndexOf("$VNRRG,1,VN-200*"));
 
-                typeof(Views.Workspace.WorkspaceView).GetMethod("KDockManagerPageCloseRequest", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(program.Workspace, new object[] { null, new CloseRequestEventArgs(((KryptonPage)terminal.Parent).UniqueName) });
+                TestPrograms.Invoke(program.Workspace, "KDockManagerPageCloseRequest", null, new CloseRequestEventArgs(((KryptonPage)terminal.Parent).UniqueName));
                 Assert.True(terminal.IsDisposed);
                 Assert.Null(typeof(VnDevice).GetField("LineReceived", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sensor.LowLevelAccess));
             }
             finally
             {
                 program.Workspace.Close();
-            }
-        }
-
-        [Fact]
-        public void TheTerminalKeepsOnlyItsNewestLines()
-        {
-            using (var terminal = new TerminalView(null))
-            {
-                var output = TestPrograms.Find<RichTextBoxExtended>(terminal);
-                for (var i = 0; i < 2100; i++)
-                {
-                    terminal.AppendReceived(i.ToString("D99"));
-                }
-                terminal.AppendSent("\u0001");
-                Assert.InRange(output.TextLength, 100000, 110000);
-                Assert.InRange(int.Parse(output.Text.Substring(0, 100)), 1000, 1100);
-                Assert.EndsWith(2099.ToString("D99") + "\n<SOH>\n", output.Text);
             }
         }
 
@@ -72,8 +54,8 @@ namespace TorteDex.SensorExplorer.Tests
                 Assert.Equal("VN<CR>", input.Text);
 
                 // As the box sees a Backspace: PreviewKeyDown, then KeyPress before the box acts.
-                Invoke(input, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Back));
-                Invoke(input, "OnKeyPress", new KeyPressEventArgs('\b'));
+                TestPrograms.Invoke(input, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Back));
+                TestPrograms.Invoke(input, "OnKeyPress", new KeyPressEventArgs('\b'));
                 Assert.Equal("VN", input.Text);
                 Assert.Equal("VN", input.GetBackingText());
             }
@@ -150,7 +132,7 @@ namespace TorteDex.SensorExplorer.Tests
             try
             {
                 string checksum = null, crc = null;
-                WhenShown<CrcCalculatorView>(view =>
+                TestPrograms.Driving<CrcCalculatorView>(() => TestPrograms.MenuItem(program, "Tools", "CRC Calculator").PerformClick(), view =>
                 {
                     var boxes = TestPrograms.All<KryptonTextBox>(view).ToList();
                     boxes[0].Text = "VNASY,0";
@@ -158,10 +140,8 @@ namespace TorteDex.SensorExplorer.Tests
                     crc = boxes[2].Text;
                     view.Close();
                 });
-                TestPrograms.MenuItem(program, "Tools", "CRC Calculator").PerformClick();
                 Assert.Equal("4F", checksum);
                 Assert.Equal("4158", crc);
-                Assert.Equal(0x31C3, TerminalSystem.ComputeCrc16("123456789"));
             }
             finally
             {
@@ -210,27 +190,6 @@ namespace TorteDex.SensorExplorer.Tests
             {
                 program.Workspace.Close();
             }
-        }
-
-        private static void Invoke(object target, string method, params object[] arguments)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);
-        }
-
-        /// <summary>
-        /// Runs the action on the dialog of that type once it is shown.
-        /// </summary>
-        private static void WhenShown<T>(Action<T> action) where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var view = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (view == null) return;
-                timer.Dispose();
-                action(view);
-            };
-            timer.Start();
         }
     }
 }

@@ -42,21 +42,14 @@ namespace TorteDex.SensorExplorer.Tests
         /// </summary>
         public static Sensor Connect(SensorExplorerProgram program, string connectTypeName, bool query = true)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            var before = program.SensorSystem.Sensors.ToList();
+            Driving<DeviceConnectView>(() => MenuItem(program, "File", "Connect to Sensor...").PerformClick(), view =>
             {
-                var view = Application.OpenForms.OfType<DeviceConnectView>().FirstOrDefault();
-                if (view == null) return;
-                timer.Stop();
                 var list = Find<KryptonListBox>(view);
                 list.SelectedItem = list.Items.Cast<KryptonListItem>().Single(i => i.ShortText == connectTypeName);
                 Find<KryptonCheckBox>(view).Checked = query;
                 All<KryptonButton>(view).Single(b => b.Text == "Connect").PerformClick();
-            };
-            timer.Start();
-            var before = program.SensorSystem.Sensors.ToList();
-            MenuItem(program, "File", "Connect to Sensor...").PerformClick();
-            timer.Dispose();
+            });
             return program.SensorSystem.Sensors.Except(before).Single();
         }
 
@@ -101,21 +94,18 @@ namespace TorteDex.SensorExplorer.Tests
         }
 
         /// <summary>
-        /// Runs the action and closes every window it opens modally (message boxes, dialogs);
-        /// returns the texts those windows showed.
+        /// Runs the action; each window of type T that opens while it runs gets the step, run
+        /// from the window's own message loop once it shows.
         /// </summary>
-        public static List<string> DismissingDialogs(Action action)
+        public static void Driving<T>(Action action, Action<T> step) where T : Form
         {
             var known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-            var texts = new List<string>();
-            var timer = new Timer { Interval = 50 };
+            var timer = new Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => !known.Contains(f)).ToList())
+                foreach (var form in Application.OpenForms.OfType<T>().Where(f => known.Add(f)).ToList())
                 {
-                    known.Add(form);
-                    texts.Add(string.Join(" ", DialogTexts(form)));
-                    form.Close();
+                    form.BeginInvoke(step, form);
                 }
             };
             timer.Start();
@@ -127,7 +117,29 @@ namespace TorteDex.SensorExplorer.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Runs the action and closes every window it opens modally (message boxes, dialogs);
+        /// returns the texts those windows showed.
+        /// </summary>
+        public static List<string> DismissingDialogs(Action action)
+        {
+            var texts = new List<string>();
+            Driving<Form>(action, form =>
+            {
+                texts.Add(string.Join(" ", DialogTexts(form)));
+                form.Close();
+            });
             return texts;
+        }
+
+        /// <summary>
+        /// Calls the target's non-public instance method, as the event it handles would.
+        /// </summary>
+        public static void Invoke(object target, string method, params object[] arguments)
+        {
+            target.GetType().GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, arguments);
         }
 
         /// <summary>

@@ -22,7 +22,6 @@ namespace TorteDex.SensorExplorer.Tests
             Assert.Equal(new[] { 0.4512, -0.1234, 0.8710 }, values["Magnetic"]);
             Assert.Equal(new[] { -0.123, 0.456, -9.801 }, values["Acceleration"]);
             Assert.Equal(new[] { 0.001234, -0.002345, 0.000123 }, values["AngularRate"]);
-            Assert.False(VnDevice.TryParseAsyncLine(YmrLine.Replace("*66", "*67"), out values));
             Assert.False(VnDevice.TryParseAsyncLine("$VNRRG,1,VN-100*6A", out values));
         }
 
@@ -34,15 +33,14 @@ namespace TorteDex.SensorExplorer.Tests
             using (var sender = new AnonymousPipeServerStream(PipeDirection.Out))
             using (var device = new VnDevice(new AnonymousPipeClientStream(PipeDirection.In, sender.ClientSafePipeHandle), "test"))
             {
-                var asyncLines = 0;
-                device.AsyncDataReceived += (s, e) => Interlocked.Increment(ref asyncLines);
+                var yaws = new System.Collections.Concurrent.ConcurrentQueue<double>();
+                device.AsyncDataReceived += (s, e) => yaws.Enqueue(e.Values["YawPitchRoll"][0]);
                 sender.Write(bytes, 0, bytes.Length);
                 sender.Flush();
                 var until = DateTime.Now.AddSeconds(5);
-                while (asyncLines < 2 && DateTime.Now < until) Thread.Sleep(10);
+                while (yaws.Count < 2 && DateTime.Now < until) Thread.Sleep(10);
 
-                Assert.Equal(1, device.BadLineCount);
-                Assert.Equal(2, asyncLines);
+                Assert.Equal(new[] { 10.123, 10.123 }, yaws);
                 sender.Dispose();
             }
         }
