@@ -98,16 +98,6 @@ namespace ComponentFactory.Krypton.Workspace
             _owner = owner;
         }
 
-        public int Count
-        {
-            get { return _cells.Count; }
-        }
-
-        public KryptonWorkspaceCell this[int index]
-        {
-            get { return _cells[index]; }
-        }
-
         public void Add(KryptonWorkspaceCell cell)
         {
             if (cell.Workspace != null)
