@@ -12,6 +12,7 @@ using TorteDex.Maths.Navigation;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using TorteDex.SensorExplorer.Views.Data.Export;
+using TorteDex.SensorExplorer.Views.Data.Import;
 using TorteDex.SensorExplorer.Views.Data.ImportWizard;
 using TorteDex.Windows.Controls;
 using Xunit;
@@ -36,12 +37,20 @@ namespace TorteDex.SensorExplorer.Tests
                     Button(wizard, "Export").PerformClick();
                 });
 
+                Tuple<string, string>[] assigned = null;
                 TestPrograms.Driving<DataImportWizardForm>(() => program.DataImportSystem.PerformDataImport(file), wizard =>
                 {
+                    // A host that asks the user to map the file's sensors loads them during the import.
+                    var import = wizard.RequestStartDataImport;
+                    wizard.RequestStartDataImport = v => { v.LoadSensorAssignments(new[] { Tuple.Create(Sensor, "YawPitchRoll") }, new[] { Sensor }); return import(v); };
+                    wizard.RequestAssignSensors += (s, e) => assigned = wizard.GetSensorAssignments();
+                    Button(wizard, "Next >>").PerformClick();
+                    Assert.False(Button(wizard, "<< Back").Enabled);
                     Button(wizard, "Next >>").PerformClick();
                     Button(wizard, "Finish").PerformClick();
                 });
 
+                Assert.Equal(Tuple.Create(Sensor, "YawPitchRoll"), Assert.Single(assigned));
                 var imported = DataSets(program).Single(ds => ds != dataSet);
                 Assert.Equal("run", imported.Name);
                 Assert.Equal(dataSet.StartTime, imported.StartTime);
@@ -118,6 +127,49 @@ namespace TorteDex.SensorExplorer.Tests
                 kml.Load(file);
                 var coordinates = kml.GetElementsByTagName("coordinates").Cast<XmlNode>().Single().InnerText.Split(' ');
                 Assert.Equal(new[] { "600", "603", "606", "609" }, coordinates.Select(c => c.Split(',')[2]));
+            }
+            finally
+            {
+                program.Workspace.Close();
+            }
+        }
+
+        [Fact]
+        public void ADelimitedLogImportsTheColumnsAssignedToItsResults()
+        {
+            var program = TestPrograms.Start();
+            try
+            {
+                var file = Path.Combine(NewFolder(), "drive.csv");
+                File.WriteAllText(file, "Time,Yaw,Pitch,Roll\r\n0.00,10.5,1.0,2.0\r\n0.05,11.0,1.1,2.1\r\n");
+                object[] offered = null, assignedAfterRenames = null;
+                List<string> messages = null;
+                TestPrograms.Driving<DataLogImportForm>(() => program.DataImportSystem.PerformDataLogImport(file), form =>
+                {
+                    var grids = TestPrograms.All<DataGridView>(form.ImportView).ToList();
+                    var results = grids.Single(g => g.Name == "_dgvImportResults");
+                    var assignments = grids.Single(g => g.Name == "_dgvColumnAssignments").Rows[0].Cells;
+                    for (var i = 0; i < 3; i++) Button(form, "Add New Column").PerformClick();
+                    results.Rows[0].Cells[0].Value = "Timestamp";
+                    results.Rows[0].Cells[1].Value = "Acceleration";
+                    results.Rows[1].Cells[1].Value = "Car";
+                    results.Rows[0].Cells[1].Value = "YawPitchRoll";
+                    offered = ((DataGridViewComboBoxCell)assignments[1]).Items.Cast<object>().ToArray();
+                    var parts = new[] { "Timestamp A", "Car.Yaw", "Car.Pitch", "Car.Roll" };
+                    for (var i = 0; i < 4; i++) assignments[i].Value = parts[i];
+                    results.Rows[0].Cells[2].Value = "Magnetic";
+                    results.Rows[1].Cells[2].Value = "Car";
+                    assignedAfterRenames = assignments.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+                    results.Rows[1].Cells[2].Value = "Compass";
+                    messages = TestPrograms.DismissingDialogs(() => Button(form, "Import").PerformClick());
+                    form.Close();
+                });
+
+                Assert.Empty(messages);
+                Assert.Contains("Car.Yaw", offered);
+                Assert.Equal(new object[] { "Timestamp A", "Car.Yaw", "Car.Pitch", "Car.Roll" }, assignedAfterRenames);
+                var yaw = DataSets(program).Single(ds => ds.Name == "drive").DataStreams.Single(ds => ds.Name == "YawPitchRoll");
+                Assert.Equal(new[] { 10.5, 11.0 }, yaw.Values.Cast<YawPitchRoll>().Select(v => v.Yaw));
             }
             finally
             {

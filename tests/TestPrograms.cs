@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using TorteDex.SensorExplorer.Model;
@@ -95,17 +96,30 @@ namespace TorteDex.SensorExplorer.Tests
 
         /// <summary>
         /// Runs the action; each window of type T that opens while it runs gets the step, run
-        /// from the window's own message loop once it shows.
+        /// from the window's own message loop once it shows. A step that fails closes its window
+        /// and fails the call once the action returns.
         /// </summary>
         public static void Driving<T>(Action action, Action<T> step) where T : Form
         {
             var known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            ExceptionDispatchInfo failure = null;
             var timer = new Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
                 foreach (var form in Application.OpenForms.OfType<T>().Where(f => known.Add(f)).ToList())
                 {
-                    form.BeginInvoke(step, form);
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        try
+                        {
+                            step(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            failure = failure ?? ExceptionDispatchInfo.Capture(ex);
+                            form.Close();
+                        }
+                    }));
                 }
             };
             timer.Start();
@@ -117,6 +131,7 @@ namespace TorteDex.SensorExplorer.Tests
             {
                 timer.Dispose();
             }
+            if (failure != null) failure.Throw();
         }
 
         /// <summary>

@@ -68,6 +68,11 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
 			this.OnOptionsChanged();
 		}
 
+		private void ChkIndividualFileCheckedChanged( object sender, EventArgs e )
+		{
+			this.OnOptionsChanged();
+		}
+
 		/// <summary>
 		/// The two unit radio buttons are one group, so picking either one changes this button's
 		/// Checked state, and this single handler reports both choices.
@@ -147,6 +152,11 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+
+			if (disposing)
+			{
+				_ttIndividualFilesInfo.Dispose();
 			}
 
 			base.Dispose( disposing );
@@ -347,6 +357,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
 			this._chkIndividualFile.Size = new Size(19, 13);
 			this._chkIndividualFile.TabIndex = 0;
 			this._chkIndividualFile.Values.Text = "";
+			this._chkIndividualFile.CheckedChanged += new EventHandler(this.ChkIndividualFileCheckedChanged);
 			// 
 			// kryptonLabel6
 			// 

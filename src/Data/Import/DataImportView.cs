@@ -78,6 +78,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
                 if (measureString.Width > _dropDownPixelWidthForDataStreamType)
                     _dropDownPixelWidthForDataStreamType = (int)Math.Round(measureString.Width, MidpointRounding.AwayFromZero); 
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -116,12 +117,14 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
                 if (measureString.Width > maxWidth)
                     maxWidth = (int) Math.Round(measureString.Width, MidpointRounding.AwayFromZero);
             }
+            g.Dispose();
 
             // now define the combobox contents for the available columns
             foreach (DataGridViewComboBoxCell cell in _dgvColumnAssignments.Rows[0].Cells)
             {
-                // Items are cleared first because this runs again whenever a result name changes.
-                // Without it, choices would pile up.
+                // Items are cleared first because this runs again whenever a result name or type
+                // changes. Without it, choices would pile up.
+                object assigned = cell.Value;
                 cell.Items.Clear();
                 cell.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
                 cell.Items.Add("Don't Use");
@@ -130,7 +133,8 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
                 // The extra 10 pixels give room beyond the widest text. For example, a text width
                 // of 87.5 rounds away from zero to 88, giving a DropDownWidth of 98.
                 cell.DropDownWidth = maxWidth + 10;
-                cell.Value = "Don't Use";
+                // An assignment that is still a choice is kept; any other starts at "Don't Use".
+                cell.Value = assigned != null && cell.Items.Contains(assigned) ? assigned : "Don't Use";
             }
         }
 
@@ -202,10 +206,12 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
                 // as soon as a type is specified, we need to auto-assign a name if it doesn't already exist
                 DataGridViewCell typeCell = _dgvImportResults.Rows[0].Cells[e.ColumnIndex];
                 // An existing name is never overwritten. Only an empty or null name gets a
-                // suggestion.
+                // suggestion, whose change rebuilds the choices; a named result rebuilds them here.
                 DataGridViewCell nameCell = _dgvImportResults.Rows[1].Cells[e.ColumnIndex];
                 if (nameCell.Value == null || nameCell.Value as string == "")
                     nameCell.Value = DetermineNameForImputResultName(typeCell.Value as string);
+                else
+                    RefreshAssignmentTypeChoices();
             }
                 // is this a name change for a data column?
             else if (e.RowIndex == 1)
@@ -224,7 +230,8 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
         {
             // build map of name to type
             Dictionary<string, string> map = new Dictionary<string, string>();
-            // A column is skipped until it has both a name and a type.
+            // A column is skipped until it has both a name and a type, and while an earlier column
+            // has its name.
             for (int i = 0; i < _dgvImportResults.Columns.Count; i++)
             {
                 // get the string column name
@@ -232,7 +239,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Import
                 if (!string.IsNullOrEmpty(nameCell))
                 {
                     string typeCell = _dgvImportResults.Rows[0].Cells[i].Value as string;
-                    if (!string.IsNullOrEmpty(typeCell))
+                    if (!string.IsNullOrEmpty(typeCell) && !map.ContainsKey(nameCell))
                         map.Add(nameCell, typeCell);
                 }
             }

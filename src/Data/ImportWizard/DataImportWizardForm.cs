@@ -13,6 +13,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
     public class DataImportWizardForm : ComponentFactory.Krypton.Toolkit.KryptonForm, IDataImportWizardView
     {
         private bool _displayInternalOptions;
+        private bool _hasSensorAssignments;
         private readonly SelectImportFileTypeView _selectImportFileView;
         private readonly SelectAsyncOutputFreqView _selectAsyncOutputFreqView =
             new SelectAsyncOutputFreqView();
@@ -138,9 +139,10 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
         /// <param name="availableSensors">A collection of available sensor names for the user to select from.</param>
         public void LoadSensorAssignments(Tuple<string, string>[] sensorAssignments, string[] availableSensors)
         {
-            // This only loads the assignment page's data. Showing that page is handled by
-            // BtnNextClick.
+            // This only loads the assignment page's data. BtnNextClick shows that page after the
+            // import, in place of the finished page.
             _selectedSensorAssignmentView.LoadSensorAssignments(sensorAssignments, availableSensors);
+            _hasSensorAssignments = true;
         }
 
         /// <summary>
@@ -183,7 +185,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
                         this.Close();
                     }
 
-                    _panelMain.Controls.Add(_importFinishedView);
+                    _panelMain.Controls.Add(_hasSensorAssignments ? (Control)_selectedSensorAssignmentView : _importFinishedView);
                 }
                 else if (_selectImportFileView.SelectedImportFileType == ImportFileType.TorteDexInternal)
                 {
@@ -203,7 +205,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
                     this.Close();
                 }
 
-                _panelMain.Controls.Add(_importFinishedView);
+                _panelMain.Controls.Add(_hasSensorAssignments ? (Control)_selectedSensorAssignmentView : _importFinishedView);
             }
             else if (currentView == _selectedSensorAssignmentView)
             {
@@ -249,7 +251,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
             _panelMain.Controls.Clear();
 
             // Only the capture rate page has a page to return to. Back is disabled on the first
-            // and last pages, so other pages do not reach this branch.
+            // page and on the pages after the import, so other pages do not reach this branch.
             if (currentView == _selectAsyncOutputFreqView)
             {
                 _panelMain.Controls.Add(_selectImportFileView);
@@ -266,7 +268,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
             _btnNext.Text = "Next >>";
             _btnCancel.Enabled = true;
 
-            if (_panelMain.Controls[0] == _selectImportFileView)
+            if (_panelMain.Controls[0] == _selectImportFileView || _panelMain.Controls[0] == _selectedSensorAssignmentView)
             {
                 _btnBack.Enabled = false;
             }
@@ -286,11 +288,19 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            // components owns the KryptonManager. The child pages created in field initializers
-            // are disposed with their parent control only while they are inside it.
+            // components owns the KryptonManager. The pages are disposed here, since only the
+            // current one is inside its parent control.
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+
+            if (disposing)
+            {
+                _selectImportFileView.Dispose();
+                _selectAsyncOutputFreqView.Dispose();
+                _importFinishedView.Dispose();
+                _selectedSensorAssignmentView.Dispose();
             }
 
             base.Dispose(disposing);
