@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -97,6 +98,14 @@ namespace TorteDex.SensorExplorer.Tests
             attitude.TimedDataAppended += (s, e) => yaw = ((YawPitchRoll)e.YValues.Last()).Yaw;
             TestPrograms.WaitFor(() => yaw.HasValue);
             Assert.Equal(yaw.Value, Plotted(view, graph.Plots[0]).Last(), 6);
+
+            // A plot taken out of a graph, the "(all graphs)" one too, leaves it and its view.
+            var plot = graph.Plots.Single();
+            graph.Plots.Remove(plot);
+            Assert.Throws<KeyNotFoundException>(() => Plotted(view, plot));
+            _program.GraphingSystem.GlobalGraphOptions.Plots.Add(plot);
+            _program.GraphingSystem.GlobalGraphOptions.Plots.Remove(plot);
+            Assert.Empty(_program.GraphingSystem.GlobalGraphOptions.Plots);
         }
 
         [Fact]
@@ -150,7 +159,7 @@ namespace TorteDex.SensorExplorer.Tests
         /// </summary>
         private static double[] Plotted(NiSimpleGraphView view, Plot plot)
         {
-            var plots = (System.Collections.Generic.Dictionary<Plot, ScatterPlot>)typeof(NiSimpleGraphView)
+            var plots = (Dictionary<Plot, ScatterPlot>)typeof(NiSimpleGraphView)
                 .GetField("_mapPlots", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             var scatterPlot = plots[plot];
             Func<string, object> field = name => typeof(ScatterPlot).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scatterPlot);

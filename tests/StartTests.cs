@@ -24,6 +24,8 @@ namespace TorteDex.SensorExplorer.Tests
                 Assert.Contains("ItemListingCell", cells);
                 Assert.Contains("ItemPropertyCell", cells);
                 Assert.Contains("DefaultToolCell", cells);
+                program.Menu.CanSaveLoggedData = false;
+                Assert.False(program.Menu.CanSaveLoggedData);
             }
             finally
             {

@@ -176,6 +176,7 @@ namespace TorteDex.SensorExplorer.Views.Graphing
 
             _scatterGraph.XAxes.Clear();
             _scatterGraph.YAxes.Clear();
+            _scatterGraph.Dispose();
         }
 
         /// <summary>
@@ -1139,6 +1140,12 @@ namespace TorteDex.SensorExplorer.Views.Graphing
             // again.
             _scatterGraph = null;
 
+            // The legends and individual graphs are disposed here, the shared graph in
+            // UninitializeCommonScatterGraph.
+            foreach (var control in Controls.Cast<Control>().ToList())
+            {
+                control.Dispose();
+            }
             Controls.Clear();
         }
 
@@ -1474,6 +1481,10 @@ namespace TorteDex.SensorExplorer.Views.Graphing
                 TheGraph.Plots.CollectionChanged -= PlotsCollectionChanged;
                 TheGraph.XAxes.CollectionChanged -= GraphXAxesCollectionChanged;
                 TheGraph.YAxes.CollectionChanged -= GraphYAxesCollectionChanged;
+                foreach (var plot in _mapPlots.Keys)
+                {
+                    plot.TimedDataAppended -= PlotTimedDataAppended;
+                }
             }
             base.Dispose(disposing);
         }

@@ -312,6 +312,9 @@ namespace TorteDex.SensorExplorer.Views.Menu
             _tsmiSaveProjectAs = new ToolStripMenuItem("Save Project As...");
             _tsmiSaveProjectAs.Click += TsmiSaveProjectAsClick;
 
+            _tsmiSaveLoggedData = new ToolStripMenuItem("Save Logged Data...");
+            _tsmiSaveLoggedData.Click += TsmiSaveLoggedDataClick;
+
             _tsmiImportData = new ToolStripMenuItem("Import Data...");
             _tsmiImportData.Click += TsmiImportDataClick;
 
@@ -321,8 +324,8 @@ namespace TorteDex.SensorExplorer.Views.Menu
             _tsmiExit = new ToolStripMenuItem("Exit");
             _tsmiExit.Click += TsmiExitClick;
 
-            // This list sets both the order and the grouping of the dropdown. The project items
-            // are constructed above but do not appear in it.
+            // This list sets both the order and the grouping of the dropdown. The project and
+            // logged data items are constructed above but do not appear in it.
             _tsmiFile.DropDownItems.AddRange(new ToolStripItem[]
             {
                 _tsmiConnectToSensor,

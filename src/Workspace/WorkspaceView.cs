@@ -234,7 +234,7 @@ namespace TorteDex.SensorExplorer.Views.Workspace
 
         private void RefreshDisplayedTitle()
         {
-            Text = MainTitle;
+            Text = MainTitle + (string.IsNullOrEmpty(LoadedProjectFile) ? "" : " - " + LoadedProjectFile) + (IndicateUnsaved ? " *" : "");
         }
 
         private void WindowHelperWindowConfigurationChanged(object sender, EventArgs e)

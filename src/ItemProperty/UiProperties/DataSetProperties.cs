@@ -24,10 +24,6 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             _dataSystem = dataSystem;
 
             DataSet = dataSet;
-
-            // This subscription is never removed, so the data set keeps this object reachable
-            // while it lives.
-            DataSet.PropertyChanged += DataSetPropertyChanged;
         }
 
         #region IUiProperties
@@ -54,8 +50,8 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
 
             int id = 1;
 
-            // Name, Record Count, Start Time and Duration take ids 1 to 4.
-            PropertyEnumerator rootGeneral = propertyGrid.AppendRootCategory(1, "General");
+            // The category takes id 1; Name, Record Count, Start Time and Duration take ids 2 to 5.
+            PropertyEnumerator rootGeneral = propertyGrid.AppendRootCategory(id++, "General");
             this._propNameEnum = propertyGrid.AppendManagedProperty(rootGeneral, id++, "Name", typeof(string), DataSet.Name, "The DataSet's name.", 
                 new ReadOnlyAttribute(true), new DefaultValueAttribute(DataSet.Name));
             propertyGrid.AppendProperty(rootGeneral, id++, "Record Count", DataSet, "RecordCount", "The number of records contained in the DataSet.", new ReadOnlyAttribute(true));
@@ -63,11 +59,15 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             // Duration is shown as text, for example 1 day 2 h 3 min 4.5 s gives "1.02:03:04.500".
             propertyGrid.AppendManagedProperty(rootGeneral, id++, "Duration", typeof(string), DataSet.Duration.ToString(@"d\.hh\:mm\:ss\.fff"), "The total time duration the DataSet was recorded.", 
                 new ReadOnlyAttribute(true), new DefaultValueAttribute(DataSet.Duration));
+
+            // Renames reach the grid while it shows this data set; the unload stops them.
+            DataSet.PropertyChanged += DataSetPropertyChanged;
         }
 
         public void UnloadPropertyGrid(PropertyGrid propertyGrid)
         {
             propertyGrid.PropertyChanged -= PropertyGridPropertyChanged;
+            DataSet.PropertyChanged -= DataSetPropertyChanged;
         }
 
         public void ResyncProperties()
@@ -110,8 +110,7 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             {
                 case "Name":
                     {
-                        // Relies on the grid having been populated, since the Name entry is only
-                        // set there.
+                        // The grid has been populated, since this handler is attached there.
                         this._propNameEnum.Property.Value.SetValue(DataSet.Name);
                         break;
                     }

@@ -25,10 +25,6 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             _mapSystem = mapSystem;
 
             GeCamera = camera;
-
-            // This subscription is never removed, so the camera keeps this object reachable while
-            // the camera lives.
-            GeCamera.PropertyChanged += DataSetPropertyChanged;
         }
 
         #region IUiProperties
@@ -61,6 +57,9 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
 
             PropertyEnumerator rootGeneral = propertyGrid.AppendRootCategory(id++, "General");
             this._propNameEnum = propertyGrid.AppendManagedProperty(rootGeneral, id++, "Name", typeof(string), GeCamera.Name, "The Camera's name.");
+
+            // The camera's changes are followed while the grid shows it; the unload stops them.
+            GeCamera.PropertyChanged += DataSetPropertyChanged;
         }
 
         public void UnloadPropertyGrid(PropertyGrid propertyGrid)
@@ -68,6 +67,7 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             // Must be called before the next populate, or the grid would call this handler twice
             // per change.
             propertyGrid.PropertyChanged -= PropertyGridPropertyChanged;
+            GeCamera.PropertyChanged -= DataSetPropertyChanged;
         }
 
         public void ResyncProperties()

@@ -67,8 +67,8 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         private void PlotsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only Add and Reset are handled. Remove, Replace and Move throw, so any removal of a
-            // plot raises an exception.
+            // Add and Reset load plot nodes; a Remove has no node to take away, as LoadPlotNode
+            // makes none. Replace and Move throw.
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
@@ -84,6 +84,8 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
                     {
                         LoadPlotNode(p);
                     }
+                    break;
+                case NotifyCollectionChangedAction.Remove:
                     break;
                 default:
                     throw new NotSupportedException();

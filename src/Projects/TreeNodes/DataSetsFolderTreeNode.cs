@@ -197,6 +197,13 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         private void DataSetRemoved(IDataSet ds)
         {
+            // Marshalled to the tree view's UI thread, as DataSetAdded is.
+            if(_treeView.InvokeRequired)
+            {
+                _treeView.Invoke(new Action<IDataSet>(DataSetRemoved), ds);
+                return;
+            }
+
             // Single throws if no node holds this data set; unhooking the handlers lets the
             // removed node no longer forward requests.
             var dtn = Nodes.Cast<DataSetTreeNode>().Where(x => x.ModelObject == ds).Single();

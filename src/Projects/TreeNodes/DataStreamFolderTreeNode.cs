@@ -99,7 +99,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         private void DataStreamRemoved(DataStream ds)
         {
             IEnumerable<DataStreamTreeNode> dataStreamTreeNodes = (from x in base.Nodes.Cast<DataStreamTreeNode>()
-                                                                   select x);
+                                                                   select x).ToList();
             foreach (DataStreamTreeNode dataStreamTreeNode in dataStreamTreeNodes)
             {
                 if (dataStreamTreeNode.ModelObject == ds)

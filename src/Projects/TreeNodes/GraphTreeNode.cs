@@ -152,8 +152,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         }
 
         /// <summary>
-        /// Only Add and Reset are handled. Remove, Replace and Move throw NotSupportedException, so
-        /// the model must not raise them while this node is subscribed.
+        /// Add and Reset load plot nodes; a Remove has no node to take away, as LoadPlotNode makes
+        /// none. Replace and Move throw NotSupportedException, so the model must not raise them
+        /// while this node is subscribed.
         /// </summary>
         private void PlotsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -173,6 +174,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
                     {
                         LoadPlotNode(plot);
                     }
+                    break;
+
+                case NotifyCollectionChangedAction.Remove:
                     break;
 
                 default:
