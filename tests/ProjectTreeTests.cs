@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using ComponentFactory.Krypton.Toolkit;
 using TorteDex.SensorExplorer.Model;
 using TorteDex.SensorExplorer.Model.Data;
 using Xunit;
@@ -21,11 +22,20 @@ namespace TorteDex.SensorExplorer.Tests
                 program.ElementRepository.AddElement(Common.SensorTypeId, sensor);
                 Assert.Equal("VN-100 Test", sensorsFolder.Nodes.Cast<TreeNode>().Single().Text);
                 Assert.Equal("Data Streams", sensorsFolder.Nodes[0].Nodes[0].Text);
-                Assert.Equal("VN-100 Test", program.SensorList.ItemList.Single().Name);
+                var item = program.SensorList.ItemList.Single();
+                Assert.Equal("VN-100 Test", item.Name);
 
                 program.ElementRepository.RemoveElement(Common.SensorTypeId, sensor);
                 Assert.Empty(sensorsFolder.Nodes);
                 Assert.Empty(program.SensorList.ItemList);
+
+                // The list lets go of a removed or cleared item, and takes it again.
+                item.Name = "VN-100 Renamed";
+                program.SensorList.ItemList.Add(item);
+                Assert.Equal("VN-100 Renamed", TestPrograms.Find<KryptonListBox>(program.SensorList).Items.Cast<KryptonListItem>().Single().ShortText);
+                program.SensorList.ItemList.Clear();
+                item.Name = "VN-100 Test";
+                program.SensorList.ItemList.Add(item);
             }
             finally
             {

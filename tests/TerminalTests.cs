@@ -43,7 +43,7 @@ namespace TorteDex.SensorExplorer.Tests
         }
 
         [Fact]
-        public void BackspaceRemovesTheWholeTokenBeforeTheCaretFromTheInputAndTheTextToSend()
+        public void EditingTheInputKeepsTheTextToSendInStep()
         {
             using (var form = new Form())
             {
@@ -58,6 +58,22 @@ namespace TorteDex.SensorExplorer.Tests
                 TestPrograms.Invoke(input, "OnKeyPress", new KeyPressEventArgs('\b'));
                 Assert.Equal("VN", input.Text);
                 Assert.Equal("VN", input.GetBackingText());
+
+                input.Select(0, 2);
+                Assert.Equal("VN", input.GetSelectedBackingText());
+
+                // A Backspace over a selection from the first char.
+                input.Select(0, 1);
+                TestPrograms.Invoke(input, "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Back));
+                TestPrograms.Invoke(input, "OnKeyPress", new KeyPressEventArgs('\b'));
+                Assert.Equal("N", input.GetBackingText());
+
+                // Paste, enabled while the clipboard held text, does nothing once it holds none.
+                Clipboard.SetText("VN");
+                var menu = new ToSendTextBoxContextMenu(input);
+                Clipboard.Clear();
+                TestPrograms.Invoke(menu, "MiPasteClick", null, EventArgs.Empty);
+                Assert.Equal("N", input.GetBackingText());
             }
         }
 

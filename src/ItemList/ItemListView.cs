@@ -172,8 +172,7 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 					foreach (var newItem in e.NewItems)
 					{
 						var item = (ItemListItem)newItem;
-						// The handler is attached only here; the Remove and Reset branches do not
-						// detach it.
+						// The handler is attached here; the Remove and Reset branches detach it.
 						item.PropertyChanged += GliPropertyChanged;
 
 						var kryptonListItem = new KryptonListItem();
@@ -202,7 +201,7 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 							kcmi0Items0.Items.Add(kcmi0);
 							kcm.Items.Add(kcmi0Items0);
 
-							// Dictionary.Add throws if the same ItemListItem is added twice.
+							// Dictionary.Add throws if the same ItemListItem is in the list twice.
 							_contextMenuMap.Add(item, kcm);
 						}
 
@@ -215,16 +214,21 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 					foreach (var oldItem in e.OldItems)
 					{
 						var item = (ItemListItem)oldItem;
-						// Only the list box entry and item map are dropped here; the context menu
-						// map keeps its entry.
+						item.PropertyChanged -= GliPropertyChanged;
 						_lbItems.Items.Remove(_itemMap[item]);
 						_itemMap.Remove(item);
+						_contextMenuMap.Remove(item);
 					}
 					break;
 				case NotifyCollectionChangedAction.Reset:
-					// Reset clears the list box and item map but not the context menu map.
+					// Reset lets go of every item the list box showed.
+					foreach (var item in _itemMap.Keys)
+					{
+						item.PropertyChanged -= GliPropertyChanged;
+					}
 					_lbItems.Items.Clear();
 					_itemMap.Clear();
+					_contextMenuMap.Clear();
 					break;
 			}
 		}
@@ -240,7 +244,7 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 		private void GliPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			var gLItem = (ItemListItem)sender;
-			// Raises KeyNotFoundException if the item has already left ItemList.
+			// Only items in ItemList are followed, so the map holds this one.
 			KryptonListItem item = _itemMap[gLItem];
 
 			switch (e.PropertyName)
@@ -303,9 +307,8 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 						//to drop to
 						var imgList = new ImageList();
 
-						// The drag image is taken from the first mapped item, not the item being
-						// dragged; First throws when the map is empty.
-						imgList.Images.Add(_itemMap.First().Key.DisplayImage);
+						// The drag image is the dragged item's.
+						imgList.Images.Add(((KryptonListItem)_lbItems.SelectedItem).Image);
 						_imgListDrag.ImageList = imgList;
 
 						//start the drag no image from which item etc
@@ -329,6 +332,7 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 						_lbItems.ListBox.DoDragDrop(dataObject, DragDropEffects.Move);
 
 						_imgListDrag.CompleteDrag();
+						imgList.Dispose();
 					}
 					break;
 			}

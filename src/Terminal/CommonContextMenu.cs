@@ -203,6 +203,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             var sc = new SelectCommand(_customTerminalCommands);
             sc.RequestInsertText += SrcRequestInsertText;
             sc.ShowDialog();
+            sc.Dispose();
         }
 
 
@@ -216,6 +217,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             var sc = new SelectCommand(dt);
             sc.RequestInsertText += SrcRequestInsertText;
             sc.ShowDialog();
+            sc.Dispose();
         }
 
 

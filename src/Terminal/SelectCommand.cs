@@ -701,17 +701,19 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         private void BtnAddClick(object sender, EventArgs e)
         {
-            AddEditCustomCommand newForm = new AddEditCustomCommand();
-            DialogResult newFormResult = newForm.ShowDialog();
+            using (AddEditCustomCommand newForm = new AddEditCustomCommand())
+            {
+                DialogResult newFormResult = newForm.ShowDialog();
 
-            // Only Cancel is treated as abandoning; any other result adds the command.
-            if (newFormResult == DialogResult.Cancel)
-                return;
+                // Only Cancel is treated as abandoning; any other result adds the command.
+                if (newFormResult == DialogResult.Cancel)
+                    return;
 
-            // Guid.Empty is passed as the Id; the command store is expected to assign the real
-            // one.
-            CustomCommand toAdd = new CustomCommand(Guid.Empty, newForm.CommandName, newForm.CommandToSend);
-            _customTerminalCommands.AddCustomCommand(toAdd);
+                // Guid.Empty is passed as the Id; the command store is expected to assign the real
+                // one.
+                CustomCommand toAdd = new CustomCommand(Guid.Empty, newForm.CommandName, newForm.CommandToSend);
+                _customTerminalCommands.AddCustomCommand(toAdd);
+            }
 
             RefreshCustomCommandListing();
             RefreshButtonStates();
@@ -719,25 +721,26 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         private void BtnEditClick(object sender, EventArgs e)
         {
-            AddEditCustomCommand editForm = new AddEditCustomCommand();
+            using (AddEditCustomCommand editForm = new AddEditCustomCommand())
+            {
+                // Edits the CustomCommand object held in the list item directly, then hands that
+                // same object to the store.
+                CustomCommand tempCommand = (_listCommands.SelectedItem as ComponentFactory.Krypton.Toolkit.KryptonListItem).Tag as CustomCommand;
 
-            // Edits the CustomCommand object held in the list item directly, then hands that same
-            // object to the store.
-            CustomCommand tempCommand = (_listCommands.SelectedItem as ComponentFactory.Krypton.Toolkit.KryptonListItem).Tag as CustomCommand;
+                editForm.CommandName = tempCommand.Name;
+                editForm.CommandToSend = tempCommand.CommandToSend;
 
-            editForm.CommandName = tempCommand.Name;
-            editForm.CommandToSend = tempCommand.CommandToSend;
+                DialogResult editFormResult = editForm.ShowDialog();
 
-            DialogResult editFormResult = editForm.ShowDialog();
+                // Returning on Cancel leaves tempCommand untouched, since its fields are assigned
+                // only after this check.
+                if (editFormResult == DialogResult.Cancel)
+                    return;
 
-            // Returning on Cancel leaves tempCommand untouched, since its fields are assigned only
-            // after this check.
-            if (editFormResult == DialogResult.Cancel)
-                return;
-
-            tempCommand.Name = editForm.CommandName;
-            tempCommand.CommandToSend = editForm.CommandToSend;
-            _customTerminalCommands.UpdateCustomCommand(tempCommand);
+                tempCommand.Name = editForm.CommandName;
+                tempCommand.CommandToSend = editForm.CommandToSend;
+                _customTerminalCommands.UpdateCustomCommand(tempCommand);
+            }
 
             RefreshCustomCommandListing();
             RefreshButtonStates();

@@ -221,7 +221,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             // If this event was caused by the handler set as a delete key handler then most of this code is going to be
             // bypassed and the string should already be removed.
 
-            if (e.KeyChar == '\b' && _backingText.Length > 0 && _preservedSelectionStart != 0)
+            if (e.KeyChar == '\b' && _backingText.Length > 0 && (_preservedSelectionStart != 0 || _preservedSelectionLength > 0))
             {
                 if (_preservedSelectionLength == 0)
                 {
@@ -343,7 +343,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
         {
             StringBuilder s = new StringBuilder();
             int index = SelectionStart;
-            while (index < SelectionStart + SelectionLength + 1)
+            while (index < SelectionStart + SelectionLength)
             {
                 char c = _backingText[index];
                 s.Append(c);

@@ -114,8 +114,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         /// <summary>
         /// Plain text is preferred when both formats are present. If the clipboard holds no text at
-        /// click time, NotSupportedException is thrown, even though Paste was enabled when the menu
-        /// was built.
+        /// click time, nothing is pasted, even though Paste was enabled when the menu was built.
         /// </summary>
         private void MiPasteClick(object sender, System.EventArgs e)
         {
@@ -130,7 +129,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             }
             else
             {
-                throw new System.NotSupportedException();
+                return;
             }
 
             // Pasted text goes through the box's SetSelectedBackingText, not through

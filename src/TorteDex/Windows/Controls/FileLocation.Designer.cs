@@ -58,29 +58,31 @@ namespace TorteDex.Windows.Controls
         {
             if (BrowseType == FileBrowse.SaveAs)
             {
-                var fbd = new SaveFileDialog();
-
-                if (DefaultSaveExtension != null)
+                using (var fbd = new SaveFileDialog())
                 {
-                    fbd.DefaultExt = DefaultSaveExtension;
+                    if (DefaultSaveExtension != null)
+                    {
+                        fbd.DefaultExt = DefaultSaveExtension;
+                    }
+
+                    if (FileFilter != null)
+                    {
+                        fbd.Filter = FileFilter;
+                    }
+
+                    if (fbd.ShowDialog() != DialogResult.OK) return;
+
+                    _tbFileLocation.Text = fbd.FileName;
                 }
-
-                if (FileFilter != null)
-                {
-                    fbd.Filter = FileFilter;
-                }
-
-                if (fbd.ShowDialog() != DialogResult.OK) return;
-
-                _tbFileLocation.Text = fbd.FileName;
             }
             else if (BrowseType == FileBrowse.Open)
             {
-                var dlg = new OpenFileDialog();
+                using (var dlg = new OpenFileDialog())
+                {
+                    if (dlg.ShowDialog() != DialogResult.OK) return;
 
-                if (dlg.ShowDialog() != DialogResult.OK) return;
-
-                _tbFileLocation.Text = dlg.FileName;
+                    _tbFileLocation.Text = dlg.FileName;
+                }
             }
             else
             {
