@@ -212,7 +212,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
         {
             // Throws if no sensor entry is selected; the constructor selects index 0, and the list
             // is a drop-down list, so a selection stays set.
-            get { return (AsyncInputSensorType) ((_cmbAsyncInputSensor.SelectedItem as Tuple<string, AsyncInputSensorType>).Item2); }
+            get { return (_cmbAsyncInputSensor.SelectedItem as Tuple<string, AsyncInputSensorType>).Item2; }
         }
 
         public ImportFileType SelectedImportFileType
@@ -244,7 +244,7 @@ namespace TorteDex.SensorExplorer.Views.Data.ImportWizard
         {
             // Throws if the dictionary passed to the constructor was empty, because no item is
             // then selected.
-            get { return (object) ((Tuple<string, object>) _cmbTorteDexInternalFormat.SelectedItem).Item2; }
+            get { return ((Tuple<string, object>) _cmbTorteDexInternalFormat.SelectedItem).Item2; }
         }
 
         /// <summary>
