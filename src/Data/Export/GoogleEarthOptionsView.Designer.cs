@@ -251,7 +251,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
             this.Controls.Add(this.kryptonPanel1);
             this.Name = "GoogleEarthOptionsView";
             this.Size = new System.Drawing.Size(423, 168);
-            this.DockChanged += new System.EventHandler(this.IndividualTimeScaleOptionsViewDockChanged);
+            this.DockChanged += new System.EventHandler(this.GoogleEarthOptionsViewDockChanged);
             ((System.ComponentModel.ISupportInitialize)(this.kryptonPanel1)).EndInit();
             this.kryptonPanel1.ResumeLayout(false);
             this.kryptonPanel1.PerformLayout();

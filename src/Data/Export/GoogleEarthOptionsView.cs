@@ -64,7 +64,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
             return options;
         }
 
-        private void IndividualTimeScaleOptionsViewDockChanged(object sender, EventArgs e)
+        private void GoogleEarthOptionsViewDockChanged(object sender, EventArgs e)
         {
             // The inner panel copies this view's Dock, so docking the view also stretches its
             // content.

@@ -48,7 +48,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
 		/// Keeps the inner panel's docking in step with this view, so the layout fills the same
 		/// space the host gives the view.
 		/// </summary>
-		private void IndividualTimeScaleOptionsViewDockChanged( object sender, EventArgs e )
+		private void IndividualOptionsViewDockChanged( object sender, EventArgs e )
 		{
 			this.kryptonPanel1.Dock = this.Dock;
 		}
@@ -408,7 +408,7 @@ namespace TorteDex.SensorExplorer.Views.Data.Export
 			this.Controls.Add(this.kryptonPanel1);
 			this.Name = "IndividualOptionsView";
 			this.Size = new Size(524, 176);
-			this.DockChanged += new EventHandler(this.IndividualTimeScaleOptionsViewDockChanged);
+			this.DockChanged += new EventHandler(this.IndividualOptionsViewDockChanged);
 			((ISupportInitialize)(this.kryptonPanel1)).EndInit();
 			this.kryptonPanel1.ResumeLayout(false);
 			this.kryptonPanel1.PerformLayout();
