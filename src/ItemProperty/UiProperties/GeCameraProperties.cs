@@ -59,7 +59,7 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             this._propNameEnum = propertyGrid.AppendManagedProperty(rootGeneral, id++, "Name", typeof(string), GeCamera.Name, "The Camera's name.");
 
             // The camera's changes are followed while the grid shows it; the unload stops them.
-            GeCamera.PropertyChanged += DataSetPropertyChanged;
+            GeCamera.PropertyChanged += GeCameraPropertyChanged;
         }
 
         public void UnloadPropertyGrid(PropertyGrid propertyGrid)
@@ -67,7 +67,7 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
             // Must be called before the next populate, or the grid would call this handler twice
             // per change.
             propertyGrid.PropertyChanged -= PropertyGridPropertyChanged;
-            GeCamera.PropertyChanged -= DataSetPropertyChanged;
+            GeCamera.PropertyChanged -= GeCameraPropertyChanged;
         }
 
         public void ResyncProperties()
@@ -83,7 +83,7 @@ namespace TorteDex.SensorExplorer.Views.ItemProperty.UiProperties
 
         }
 
-        void DataSetPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        void GeCameraPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
 
 
