@@ -122,7 +122,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // _lblRoll
             // 
-            this._lblRoll.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this._lblRoll.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this._lblRoll.Location = new System.Drawing.Point(8, 158);
             this._lblRoll.Name = "_lblRoll";
             this._lblRoll.Size = new System.Drawing.Size(31, 20);
@@ -131,7 +131,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // _lblPitch
             // 
-            this._lblPitch.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this._lblPitch.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this._lblPitch.Location = new System.Drawing.Point(8, 132);
             this._lblPitch.Name = "_lblPitch";
             this._lblPitch.Size = new System.Drawing.Size(37, 20);
@@ -140,7 +140,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // _lbYaw
             // 
-            this._lbYaw.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this._lbYaw.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this._lbYaw.Location = new System.Drawing.Point(8, 106);
             this._lbYaw.Name = "_lbYaw";
             this._lbYaw.Size = new System.Drawing.Size(33, 20);
@@ -163,7 +163,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // kryptonLabel3
             // 
-            this.kryptonLabel3.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this.kryptonLabel3.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this.kryptonLabel3.Location = new System.Drawing.Point(8, 39);
             this.kryptonLabel3.Name = "kryptonLabel3";
             this.kryptonLabel3.Size = new System.Drawing.Size(66, 20);
@@ -172,7 +172,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // kryptonLabel2
             // 
-            this.kryptonLabel2.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this.kryptonLabel2.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this.kryptonLabel2.Location = new System.Drawing.Point(8, 13);
             this.kryptonLabel2.Name = "kryptonLabel2";
             this.kryptonLabel2.Size = new System.Drawing.Size(55, 20);
@@ -193,7 +193,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // kryptonLabel1
             // 
-            this.kryptonLabel1.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this.kryptonLabel1.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this.kryptonLabel1.Location = new System.Drawing.Point(4, 4);
             this.kryptonLabel1.Name = "kryptonLabel1";
             this.kryptonLabel1.Size = new System.Drawing.Size(82, 20);
@@ -240,7 +240,7 @@ namespace TorteDex.SensorExplorer.Views
             // 
             // kryptonLabel4
             // 
-            this.kryptonLabel4.LabelStyle = (ComponentFactory.Krypton.Toolkit.LabelStyle)2;
+            this.kryptonLabel4.LabelStyle = ComponentFactory.Krypton.Toolkit.LabelStyle.ItalicControl;
             this.kryptonLabel4.Location = new System.Drawing.Point(8, 65);
             this.kryptonLabel4.Name = "kryptonLabel4";
             this.kryptonLabel4.Size = new System.Drawing.Size(54, 20);
