@@ -17,7 +17,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// The constructor assumes Plots implements INotifyCollectionChanged; if it does not, the
         /// cast throws.
         /// </summary>
-        public AllGraphsTreeNode(ProjectView associatedProjectView, Graph graph) : base(associatedProjectView, graph, 2)
+        public AllGraphsTreeNode(ProjectView associatedProjectView, Graph graph) : base(associatedProjectView, graph, PvUtils.GraphImageIndex)
         {
             ((INotifyCollectionChanged)this.ModelObject.Plots).CollectionChanged += PlotsCollectionChanged;
 
@@ -47,13 +47,13 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         private void CreateTopLevelFolders()
         {
-            _nodePlots = new PvTreeNode(this.AssociatedProjectView, "Plots", 1);
+            _nodePlots = new PvTreeNode(this.AssociatedProjectView, "Plots", PvUtils.FolderImageIndex);
             _nodePlots.AllowModifyingText = false;
 
-            _nodeXAxes = new PvTreeNode(this.AssociatedProjectView, "X-Axes", 1);
+            _nodeXAxes = new PvTreeNode(this.AssociatedProjectView, "X-Axes", PvUtils.FolderImageIndex);
             _nodeXAxes.AllowModifyingText = false;
 
-            _nodeYAxes = new PvTreeNode(this.AssociatedProjectView, "Y-Axes", 1);
+            _nodeYAxes = new PvTreeNode(this.AssociatedProjectView, "Y-Axes", PvUtils.FolderImageIndex);
             _nodeYAxes.AllowModifyingText = false;
         }
 

@@ -12,7 +12,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// <summary>
         /// A null camera is allowed and gets image 15, a placeholder; a real camera gets image 14.
         /// </summary>
-        public CameraTreeNode(ProjectView associatedProjectView, ICamera camera) : base (associatedProjectView, camera, (camera == null) ? 15 : 14)
+        public CameraTreeNode(ProjectView associatedProjectView, ICamera camera) : base (associatedProjectView, camera, (camera == null) ? PvUtils.NoObjectImageIndex : PvUtils.WebCamImageIndex)
         {
             if (ModelObject == null)
             {

@@ -21,7 +21,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         public event EventHandler RequestNewDerivedDataStream;
 
         public DataStreamFolderTreeNode(ProjectView associatedProjectView, IDataSystem dataStreamBank)
-            : base(associatedProjectView, "User Data Streams", 1)
+            : base(associatedProjectView, "User Data Streams", PvUtils.FolderImageIndex)
         {
             // The folder caption is fixed and cannot be renamed by the user.
             this._dataSystem = dataStreamBank;

@@ -28,7 +28,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// <param name="ds">
         /// The <see cref="DataStream"/> instance represented by this view.
         /// </param>
-        public DataStreamTreeNode(ProjectView associatedProjectView, DataStream ds) : base(associatedProjectView, ds, 4)
+        public DataStreamTreeNode(ProjectView associatedProjectView, DataStream ds) : base(associatedProjectView, ds, PvUtils.DataStreamImageIndex)
         {
             // The node label is fixed to the stream name; users cannot rename a data stream from
             // the tree.

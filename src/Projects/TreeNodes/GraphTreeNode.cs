@@ -42,7 +42,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// <summary>
         /// Creates a new instance of the <see cref="GraphTreeNode"/> class.
         /// </summary>
-        public GraphTreeNode(ProjectView associatedProjectView, Graph graph) : base(associatedProjectView, graph, 2)
+        public GraphTreeNode(ProjectView associatedProjectView, Graph graph) : base(associatedProjectView, graph, PvUtils.GraphImageIndex)
         {
             // Subscribes before the initial load, so name changes and plot additions that arrive
             // after construction are also reflected.
@@ -130,13 +130,13 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
 
         private void CreateTopLevelFolders()
         {
-            _nodePlots = new PvTreeNode(AssociatedProjectView, "Plots", 1);
+            _nodePlots = new PvTreeNode(AssociatedProjectView, "Plots", PvUtils.FolderImageIndex);
             _nodePlots.AllowModifyingText = false;
 
-            _nodeXAxes = new PvTreeNode(AssociatedProjectView, "X-Axes", 1);
+            _nodeXAxes = new PvTreeNode(AssociatedProjectView, "X-Axes", PvUtils.FolderImageIndex);
             _nodeXAxes.AllowModifyingText = false;
 
-            _nodeYAxes = new PvTreeNode(AssociatedProjectView, "Y-Axes", 1);
+            _nodeYAxes = new PvTreeNode(AssociatedProjectView, "Y-Axes", PvUtils.FolderImageIndex);
             _nodeYAxes.AllowModifyingText = false;
         }
 

@@ -22,7 +22,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         public event EventHandler<SingleValueEventArgs<Graph>> RequestRemoveGraph;
 
         public GraphsFolderTreeNode(ProjectView associatedProjectView,IGraphingSystem graphingSystem)
-            : base(associatedProjectView, "Graphs", 1)
+            : base(associatedProjectView, "Graphs", PvUtils.FolderImageIndex)
 		{
             this._graphingSystem = graphingSystem;
             ((INotifyCollectionChanged)this._graphingSystem.Graphs).CollectionChanged += this.GraphsCollectionChanged;

@@ -8,7 +8,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
     /// </summary>
     internal class PlotTreeNode : ModelObjectTreeNode<Plot>
     {
-        public PlotTreeNode(ProjectView associatedProjectView, Plot plot) : base(associatedProjectView, plot, 4)
+        public PlotTreeNode(ProjectView associatedProjectView, Plot plot) : base(associatedProjectView, plot, PvUtils.PlotImageIndex)
         {
             // Keeps the label in step with the model after construction. The handler stays
             // attached for as long as the plot is alive.

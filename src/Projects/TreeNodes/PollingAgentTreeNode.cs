@@ -81,7 +81,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         private void SyncPollingRunningStatus()
         {
             // 8=Inactive; 9=Active
-            int i = PollingAgent.IsPolling ? 9 : 8;
+            int i = PollingAgent.IsPolling ? PvUtils.PollingAgentRunningImageIndex : PvUtils.PollingAgentStoppedImageIndex;
 
             // Both indexes are set to the same value, so the icon does not change when the node is
             // selected.

@@ -41,7 +41,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// <param name="project">
         /// The project represented by this view.
         /// </param>
-        public ProjectTreeNode(ProjectView associatedProjectView, Project project) : base(associatedProjectView, project, 0)
+        public ProjectTreeNode(ProjectView associatedProjectView, Project project) : base(associatedProjectView, project, PvUtils.ProjectImageIndex)
         {
             // Keeps the label up to date with both renames and changes to the saved state.
             ModelObject.PropertyChanged += ProjectPropertyChanged;

@@ -34,7 +34,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         public event EventHandler<SingleValueEventArgs<Sensor>> RequestPlaceAsCameraInNewMap;
 
         public SensorsFolderTreeNode(ProjectView associatedProjectView, IHostHelper hostHelper, IHacks hacks, ISensorSystem sensorSystem, IDataSystem dataSystem, IElementRepository elementRepo, IProgram program)
-            : base(associatedProjectView, "Sensors", 1)
+            : base(associatedProjectView, "Sensors", PvUtils.FolderImageIndex)
         {
             this._hostHelper = hostHelper;
             this._hacks = hacks;
@@ -130,7 +130,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
             int index;
             if (sensor.Image == null)
             {
-                index = 3;
+                index = PvUtils.NoSensorImageProvidedImageIndex;
             }
             else
             {
