@@ -66,8 +66,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// </summary>
         private void DataStreamsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            NotifyCollectionChangedAction action = e.Action;
-            switch (action)
+            switch (e.Action)
             {
             case NotifyCollectionChangedAction.Add:
                 foreach (DataStream dataStream in e.NewItems)

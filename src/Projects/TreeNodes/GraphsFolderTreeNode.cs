@@ -104,8 +104,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// </summary>
         private void GraphsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            NotifyCollectionChangedAction action = e.Action;
-            switch (action)
+            switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
                     foreach (Graph graph in e.NewItems)

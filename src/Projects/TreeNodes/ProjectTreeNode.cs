@@ -153,11 +153,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         {
             // A project named Demo shows as "Project 'Demo'" once saved, and as "Project 'Demo'*"
             // while it has unsaved changes.
-            string s = string.Format("Project '{0}'{1}", 
+            Text = string.Format("Project '{0}'{1}", 
                 ModelObject.Name,
                 !ModelObject.IsSaved ? "*" : "");
-
-            Text = s;
         }
 
 

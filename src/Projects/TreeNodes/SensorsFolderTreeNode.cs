@@ -61,8 +61,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
         /// </summary>
         private void SensorsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            NotifyCollectionChangedAction action = e.Action;
-            switch (action)
+            switch (e.Action)
             {
             case NotifyCollectionChangedAction.Add:
                 foreach (Sensor sensor in e.NewItems)
