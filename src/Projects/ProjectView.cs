@@ -409,10 +409,10 @@ namespace TorteDex.SensorExplorer.Views.Projects
             if (domainObject is Sensor) 
                 return _nodeSensorFolder.GetSensorTreeNode(domainObject as Sensor);
 
-            var studObject = domainObject as DataStream;
+            var dataStream = domainObject as DataStream;
             // The data stream is looked up under the sensors first, and only when that gives null
             // is the data streams folder tried.
-            if (studObject != null) return _nodeSensorFolder.GetDataStreamTreeNode(studObject) ?? _nodeDataStreams.GetDataStreamTreeNode(studObject);
+            if (dataStream != null) return _nodeSensorFolder.GetDataStreamTreeNode(dataStream) ?? _nodeDataStreams.GetDataStreamTreeNode(dataStream);
 
             // This is kind of ugly, but I don't know of a better way to do it.  Overkill to make an interface.
             if (domainObject is IMap)

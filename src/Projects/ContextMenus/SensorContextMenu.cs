@@ -250,8 +250,8 @@ namespace TorteDex.SensorExplorer.Views.Projects.ContextMenus
             // Create GPS Status menu item
             if (vnSensor.IsVn200 || vnSensor.IsVn300 || vnSensor.DeviceType == VnDeviceType.Unknown)
             {
-                var gpsStatusTextRaw = new KryptonContextMenuItem("GPS Status");
-                gpsStatusTextRaw.Click += (x, y) => _program.ShowGpsStatus(Sensor);
+                var gpsStatusText = new KryptonContextMenuItem("GPS Status");
+                gpsStatusText.Click += (x, y) => _program.ShowGpsStatus(Sensor);
 
                 var gpsRawStatusText = new KryptonContextMenuItem("GPS Status (Raw)");
                 gpsRawStatusText.Click += (x, y) => _program.ShowGpsStatusRaw(Sensor);
@@ -259,7 +259,7 @@ namespace TorteDex.SensorExplorer.Views.Projects.ContextMenus
                 var insStatusText = new KryptonContextMenuItem("INS Status");
                 insStatusText.Click += (x, y) => _program.ShowInsStatus(Sensor);
 
-                commonSensorGraphs.AddRange(new KryptonContextMenuItemBase[] { new KryptonContextMenuSeparator(), gpsStatusTextRaw, gpsRawStatusText, insStatusText });
+                commonSensorGraphs.AddRange(new KryptonContextMenuItemBase[] { new KryptonContextMenuSeparator(), gpsStatusText, gpsRawStatusText, insStatusText });
             }
 
             // Create item for VN-300's GPS compass status (if applicable)

@@ -114,9 +114,9 @@ namespace TorteDex.SensorExplorer.Views.Projects.TreeNodes
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
-                    foreach (Graph graph2 in e.OldItems)
+                    foreach (Graph graph in e.OldItems)
                     {
-                        GraphRemoved(graph2);
+                        GraphRemoved(graph);
                     }
                     break;
 
