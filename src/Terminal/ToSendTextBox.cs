@@ -90,8 +90,8 @@ namespace TorteDex.SensorExplorer.Views.Terminal
         {
             // These combinations insert a raw line feed or carriage return into the command, since
             // a plain Return is blocked.
-            const Keys insertLine = Keys.Control | Keys.Shift | Keys.Back | Keys.MButton | Keys.LButton;
-            const Keys insertCarriageReturn = Keys.Control | Keys.Back | Keys.MButton | Keys.LButton;
+            const Keys insertLine = Keys.Control | Keys.Shift | Keys.Return;
+            const Keys insertCarriageReturn = Keys.Control | Keys.Return;
             if (keyData == insertLine)
             {
                 InsertBackingText("\n");
