@@ -757,8 +757,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         private void BtnMoveUpClick(object sender, EventArgs e)
         {
-            object toMoveObject = _listCommands.SelectedItem;
-            CustomCommand toMove = (toMoveObject as ComponentFactory.Krypton.Toolkit.KryptonListItem).Tag as CustomCommand;
+            CustomCommand toMove = (_listCommands.SelectedItem as ComponentFactory.Krypton.Toolkit.KryptonListItem).Tag as CustomCommand;
             _customTerminalCommands.MoveCustomCommandUpInList(toMove);
 
             RefreshCustomCommandListing();
