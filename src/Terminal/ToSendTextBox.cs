@@ -631,7 +631,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         public void InsertBackingText(string text)
         {
-            bool isFirstDisplayChar = false;
+            bool isInBracketGroup = false;
             foreach (char c in text)
             {
                 int originalSelectionStart = SelectionStart;
@@ -641,9 +641,9 @@ namespace TorteDex.SensorExplorer.Views.Terminal
                 // literally rather than by its displayable form.
                 if (c == '[')
                 {
-                    isFirstDisplayChar = true;
+                    isInBracketGroup = true;
                 }
-                if (!isFirstDisplayChar)
+                if (!isInBracketGroup)
                 {
                     s = TerminalSystem.GetDisplayableRepresentation(c);
                     if (s.Length > 1)
@@ -679,7 +679,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
                         SelectedText = c.ToString();
                         _iChangedSelection = false;
                         SelectionBackColor = NormalBackColor;
-                        isFirstDisplayChar = false;
+                        isInBracketGroup = false;
                         backingChar = CloseBracketAlternativeChar;
                     }
                     else
