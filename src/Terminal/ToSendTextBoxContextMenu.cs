@@ -41,10 +41,10 @@ namespace TorteDex.SensorExplorer.Views.Terminal
 
         private void SetupTopLevelMenu()
         {
-            var ascii = new KryptonContextMenuItem("Insert New Line");
-            ascii.ShortcutKeyDisplayString = "(NL, 0x12)";
-            ascii.Tag = "\n";
-            ascii.Click += CommandClick;
+            var nl = new KryptonContextMenuItem("Insert New Line");
+            nl.ShortcutKeyDisplayString = "(NL, 0x12)";
+            nl.Tag = "\n";
+            nl.Click += CommandClick;
             var cr = new KryptonContextMenuItem("Insert Carriage Return");
             cr.ShortcutKeyDisplayString = "(CR, 0x15)";
             cr.Tag = "\r";
@@ -55,7 +55,7 @@ namespace TorteDex.SensorExplorer.Views.Terminal
             KryptonContextMenuItemBase[] cutCopyPaste = SetupCutCopyPaseMenus();
             Items.Add(new KryptonContextMenuItems(cutCopyPaste));
             Items.Add(new KryptonContextMenuItems(new KryptonContextMenuItemBase[]{
-                            new KryptonContextMenuSeparator(), ascii, cr }));
+                            new KryptonContextMenuSeparator(), nl, cr }));
         }
 
         private KryptonContextMenuItemBase[] SetupCutCopyPaseMenus()
