@@ -261,10 +261,10 @@ namespace TorteDex.SensorExplorer.Views.ItemList
 
 		private void BtnAddClick(object sender, EventArgs e)
 		{
-			var pItemSelected = RequestAddItem;
-			if (pItemSelected != null)
+			var pItemAdd = RequestAddItem;
+			if (pItemAdd != null)
 			{
-				pItemSelected(this, EventArgs.Empty);
+				pItemAdd(this, EventArgs.Empty);
 			}
 		}
 
