@@ -172,42 +172,42 @@ namespace TorteDex.SensorExplorer.Views.Workspace
         /// </summary>
         private void KDockManagerFloatspaceAdding(object sender, FloatspaceEventArgs e)
         {
-            ((KryptonSpace)e.FloatspaceControl).CellGainsFocus += CellGainsFocus;
-            ((KryptonSpace)e.FloatspaceControl).CellLosesFocus += CellLosesFocus;
+            e.FloatspaceControl.CellGainsFocus += CellGainsFocus;
+            e.FloatspaceControl.CellLosesFocus += CellLosesFocus;
         }
 
         private void KDockManagerFloatspaceRemoved(object sender, FloatspaceEventArgs e)
         {
-            ((KryptonSpace)e.FloatspaceControl).CellGainsFocus -= CellGainsFocus;
-            ((KryptonSpace)e.FloatspaceControl).CellLosesFocus -= CellLosesFocus;
+            e.FloatspaceControl.CellGainsFocus -= CellGainsFocus;
+            e.FloatspaceControl.CellLosesFocus -= CellLosesFocus;
         }
 
         private void KDockManagerDockspaceAdding(object sender, DockspaceEventArgs e)
         {
-            ((KryptonSpace)e.DockspaceControl).CellGainsFocus += CellGainsFocus;
-            ((KryptonSpace)e.DockspaceControl).CellLosesFocus += CellLosesFocus;
+            e.DockspaceControl.CellGainsFocus += CellGainsFocus;
+            e.DockspaceControl.CellLosesFocus += CellLosesFocus;
         }
         
         private void KDockManagerDockspaceRemoved(object sender, DockspaceEventArgs e)
         {
-            ((KryptonSpace)e.DockspaceControl).CellGainsFocus -= CellGainsFocus;
-            ((KryptonSpace)e.DockspaceControl).CellLosesFocus -= CellLosesFocus;
+            e.DockspaceControl.CellGainsFocus -= CellGainsFocus;
+            e.DockspaceControl.CellLosesFocus -= CellLosesFocus;
         }
 
         private void CellLosesFocus(object sender, WorkspaceCellEventArgs e)
         {
-            ((KryptonNavigator)e.Cell).SelectedPageChanged -= CellSelectedPageChanged;
+            e.Cell.SelectedPageChanged -= CellSelectedPageChanged;
         }
 
         private void CellGainsFocus(object sender, WorkspaceCellEventArgs e)
         {
-            ((KryptonNavigator)e.Cell).SelectedPageChanged += CellSelectedPageChanged;
+            e.Cell.SelectedPageChanged += CellSelectedPageChanged;
             // A newly focused cell subscribes to page changes and reports its current page at
             // once. CellLosesFocus unsubscribes, so only the focused cell raises
             // SelectedPageChanged.
             if (SelectedPageChanged != null)
             {
-                SelectedPageChanged(this, new SingleValueEventArgs<KryptonPage>(((KryptonNavigator)e.Cell).SelectedPage));
+                SelectedPageChanged(this, new SingleValueEventArgs<KryptonPage>(e.Cell.SelectedPage));
             }
         }
 
@@ -341,7 +341,7 @@ namespace TorteDex.SensorExplorer.Views.Workspace
             // index 1, a "Right" edge, and its first docked dockspace. LoadDefaultOrganization
             // creates that dockspace. If the default organization has not run, or a loaded layout
             // has no right dockspace, this indexing throws.
-            var mainDockspace = ((KryptonWorkspace)((KryptonDockingDockspace)_kDockManager[1]["Right"]["Docked"][0]).DockspaceControl).Root;
+            var mainDockspace = ((KryptonDockingDockspace)_kDockManager[1]["Right"]["Docked"][0]).DockspaceControl.Root;
             var newCell = _registeredPages[id];
 
             // Clearing the docked-allowed flag keeps the graph page from being redocked elsewhere
