@@ -495,25 +495,25 @@ namespace TorteDex.SensorExplorer.Views.Workspace
             bottomDockspace.DockspaceControl.Size = new Size(0, height);
 
             // Right Dockspace (graph area)
-            KryptonDockingDockspace leftDockspace = _kDockManager.AddDockspace(MainDockingControlName, DockingEdge.Right,
+            KryptonDockingDockspace rightDockspace = _kDockManager.AddDockspace(MainDockingControlName, DockingEdge.Right,
                                                                                new[] {
                                                                                    new KryptonPage("TEMP")
                                                                                });
-            leftDockspace.DockspaceControl.Root.Children.Clear();
-            leftDockspace.DockspaceControl.Root.Orientation = Orientation.Vertical;
+            rightDockspace.DockspaceControl.Root.Children.Clear();
+            rightDockspace.DockspaceControl.Root.Orientation = Orientation.Vertical;
             // The right graph area takes 40% of the client width. For example, 1133 gives 453.
             int width = (int)(ClientSize.Width * 0.40);
-            leftDockspace.DockspaceControl.Size = new Size(width, 0);
+            rightDockspace.DockspaceControl.Size = new Size(width, 0);
 
 
             // Left Dockspace (item listing and properties)
-            KryptonDockingDockspace rightDockspace = _kDockManager.AddDockspace(MainDockingControlName, DockingEdge.Left,
+            KryptonDockingDockspace leftDockspace = _kDockManager.AddDockspace(MainDockingControlName, DockingEdge.Left,
                                                                                 new[] {
                                                                                     new KryptonPage("TEMP")
                                                                                 });
-            rightDockspace.DockspaceControl.Root.Children.Clear();
-            rightDockspace.DockspaceControl.Root.Orientation = Orientation.Vertical;
-            rightDockspace.DockspaceControl.Size = new Size(300, 0);
+            leftDockspace.DockspaceControl.Root.Children.Clear();
+            leftDockspace.DockspaceControl.Root.Orientation = Orientation.Vertical;
+            leftDockspace.DockspaceControl.Size = new Size(300, 0);
 
             // These handlers are attached before the cells are added, so the item listing cell
             // added below is hooked through DockspaceCellAdding.
@@ -527,16 +527,16 @@ namespace TorteDex.SensorExplorer.Views.Workspace
 
 
             // Orientation vertical, one to one ratio. Box one is explorer (top part) box two is item properties.
-            var workSpaceRightTop = new KryptonWorkspaceCell("1*,1*");
-            var workSpaceRightBottom = new KryptonWorkspaceCell("1*,1*");
+            var workSpaceLeftTop = new KryptonWorkspaceCell("1*,1*");
+            var workSpaceLeftBottom = new KryptonWorkspaceCell("1*,1*");
 
             // The unique names are how the Display*Area methods and SelectedItemListView find
             // these cells again. Renaming them breaks those lookups.
-            workSpaceRightTop.UniqueName = ItemListingCellName;
-            workSpaceRightBottom.UniqueName = ItemPropertyCellName;
+            workSpaceLeftTop.UniqueName = ItemListingCellName;
+            workSpaceLeftBottom.UniqueName = ItemPropertyCellName;
 
-            rightDockspace.DockspaceControl.Root.Children.Add(workSpaceRightTop);
-            rightDockspace.DockspaceControl.Root.Children.Add(workSpaceRightBottom);
+            leftDockspace.DockspaceControl.Root.Children.Add(workSpaceLeftTop);
+            leftDockspace.DockspaceControl.Root.Children.Add(workSpaceLeftBottom);
         }
 
         public void DisplayNewWindow(KryptonPage page)
