@@ -342,14 +342,14 @@ namespace TorteDex.SensorExplorer.Views.Workspace
             // creates that dockspace. If the default organization has not run, or a loaded layout
             // has no right dockspace, this indexing throws.
             var mainDockspace = ((KryptonDockingDockspace)_kDockManager[1]["Right"]["Docked"][0]).DockspaceControl.Root;
-            var newCell = _registeredPages[id];
+            var page = _registeredPages[id];
 
             // Clearing the docked-allowed flag keeps the graph page from being redocked elsewhere
             // by the user.
-            newCell.ClearFlags(KryptonPageFlags.DockingAllowDocked);
+            page.ClearFlags(KryptonPageFlags.DockingAllowDocked);
 
             var workSpaceListing = new KryptonWorkspaceCell();
-            workSpaceListing.Pages.Add(newCell);
+            workSpaceListing.Pages.Add(page);
 
             mainDockspace.Children.Add(workSpaceListing);
         }
