@@ -421,7 +421,7 @@ namespace ComponentFactory.Krypton.Docking
         {
             get
             {
-                var spaces = _dockspaces.Select(d => (KryptonWorkspace)d.DockspaceControl).Concat(FloatingWindows.Select(w => w.Space));
+                var spaces = _dockspaces.Select(d => d.DockspaceControl).Concat(FloatingWindows.Select(w => w.Space));
                 return spaces.SelectMany(s => s.Root.Children).ToList();
             }
         }
