@@ -84,8 +84,7 @@ namespace TorteDex.SensorExplorer.Model.Systems
 
         public void Disconnect(Sensor sensor)
         {
-            var device = (VnDevice)sensor.LowLevelAccess;
-            device.Close();
+            ((VnDevice)sensor.LowLevelAccess).Close();
             foreach (var dataStream in sensor.DataStreams)
             {
                 _dataSystem.DataStreams.Remove(dataStream);
