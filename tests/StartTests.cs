@@ -53,7 +53,7 @@ namespace TorteDex.SensorExplorer.Tests
             try
             {
                 var cell = second.Workspace._kDockManager.Cells.Single(c => c.UniqueName == "ItemListingCell");
-                Assert.Contains(page, cell.Pages.Cast<KryptonPage>());
+                Assert.Contains(page, cell.Pages);
                 second.Workspace.DisplayPageInGraphArea("GraphPage");
                 Assert.Equal(graphAreaWidth, GraphArea(second).Width);
             }
