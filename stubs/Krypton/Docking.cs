@@ -573,7 +573,7 @@ namespace ComponentFactory.Krypton.Docking
 
         private IEnumerable<KryptonPage> AllPages()
         {
-            var navigators = Cells.Cast<KryptonNavigator>();
+            IEnumerable<KryptonNavigator> navigators = Cells;
             if (_navigator != null)
             {
                 navigators = new KryptonNavigator[] { _navigator.Navigator }.Concat(navigators);
